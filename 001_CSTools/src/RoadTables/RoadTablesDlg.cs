@@ -1,0 +1,18 @@
+using System.Drawing;
+using System.Windows.Controls;
+using Bentley.MstnPlatformNET.WPF;
+
+namespace CSTools.RoadTables
+{
+	internal class RoadTablesDlg : DockableWindow
+	{
+		public RoadTablesDlg(CSTools cSTools)
+		{
+			RoadTablesUC content = new RoadTablesUC();
+			((ContentControl)this).Content = content;
+			Title = "RoadTables";
+
+			((DockableWindow)(object)this).Attach(cSTools, "dockCSToolsRoadTabsWindow", new Size((int)content.MinWidth, (int)content.MinHeight));
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace CSTools
+{
+	public class VA
+	{
+	}
+}
