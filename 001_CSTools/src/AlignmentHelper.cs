@@ -23,7 +23,7 @@ using Bentley.CifNET.SDK;
 
 namespace CSTools
 {
-    public class AlignmentHelper
+    public partial class AlignmentHelper
     {
         /// <summary>
         /// Collects only final, named alignments. It returns null when there is no active geometric

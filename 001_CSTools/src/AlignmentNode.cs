@@ -9,7 +9,6 @@ using Bentley.CifNET.SDK;
 using Bentley.CifNET.GeometryModel.SDK;
 
 using Bentley.CifNET.LinearGeometry;
-using Bentley.CifNET.LinearEdit;
 using Bentley.CifNET.SDK.Edit;
 
 namespace CSTools

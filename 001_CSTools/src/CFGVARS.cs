@@ -29,6 +29,8 @@ namespace CSTools
         public string Cst_rltab_textstyle_I1 { get; }
         public string Cst_rltab_textstyle_I2 { get; }
         public string Cst_rltab_textstyle_I3 { get; }
+        public string Cst_rltab_textstyle1 { get; }
+        public string Cst_rltab_textstyle2 { get; }
         public string Cst_rltab_level { get; }
         public uint Cst_rltab_color { get; }
         public bool Cst_rltab_ngroups { get; }
@@ -58,6 +60,8 @@ namespace CSTools
             Cst_rltab_textstyle_I1 = GetVariableS("CST_RLTAB_TEXTSTYLE_I1", "0025 VerdanaI SS");
             Cst_rltab_textstyle_I2 = GetVariableS("CST_RLTAB_TEXTSTYLE_I2", "0018 VerdanaI SS");
             Cst_rltab_textstyle_I3 = GetVariableS("CST_RLTAB_TEXTSTYLE_I3", "0012 VerdanaI SS");
+            Cst_rltab_textstyle1 = GetVariableS("CST_RLTAB_TEXTSTYLE1", "0025 ArialN SS");
+            Cst_rltab_textstyle2 = GetVariableS("CST_RLTAB_TEXTSTYLE2", "0018 ArialN SS");
             Cst_rltab_level = GetVariableS("CST_RLTAB_LEVEL", "CST_RoadTables");
             Cst_rltab_color = GetVariableU("CST_RLTAB_COLOR", "0");
             Cst_rltab_ngroups = GetVariableB("CST_RLTAB_NGROUPS", "1");

@@ -1,7 +1,7 @@
 using System;
+using CSToolib;
 using System.Windows.Forms;
 using Bentley.MstnPlatformNET;
-using CSTools.KL;
 using Bentley.CifNET.GeometryModel.SDK;
 using CSTools.RoadTables;
 using CSTools.RailTables;
@@ -188,7 +188,7 @@ namespace CSTools
             RailTabsCants.StartPickAlignment();
         }
         internal void NotYet() {
-            RailTablesMain.NotImplementedYet();
+            ZelTabs.NotYetReady();
         }
         #endregion
 
@@ -235,6 +235,45 @@ namespace CSTools
         #endregion
 
         #endregion // RoadTables menu
+
+        #region Deshboard
+
+        internal void Alignments() {
+            if (Semafor.Stop) return;
+            try {
+                Common.AlignmentsInfo.Show();
+            }
+            catch (Exception ex) {
+                MessageBox.Show(ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+        }
+
+        internal void RailCantDialog() {
+            if (Semafor.Stop) return;
+            RailTables.Cants.CantsReport.Report();
+        }
+
+        internal void RailDrawOne() {
+            if (Semafor.Stop) return;
+            PickAlignmentTool.InstallNewInstance(new DelegateAlignmentFu(a => DescribeCurves(a, Catq.Kind.Rail)));
+        }
+
+        internal void RoadDrawOne() {
+            if (Semafor.Stop) return;
+            PickAlignmentTool.InstallNewInstance(new DelegateAlignmentFu(a => DescribeCurves(a, Catq.Kind.Road)));
+        }
+
+        static void DescribeCurves(Alignment alignment, Catq.Kind kind) {
+            Catq catq = new Catq(kind);
+            catq.alignments.Add(alignment);
+            new CataloqueForm(catq).ShowDialog();
+        }
+
+        internal void ShowLogFile() {
+            Logger.Instance.Show();
+        }
+
+        #endregion // Deshboard
 
         #endregion // CSTools_command
 

@@ -167,7 +167,7 @@ namespace CSTools
             }
             else
             {
-                groupBox_priklad.Text = Resources.Priklad_tabulky_nie_je_k_dispozicii;
+                groupBox_priklad.Text = Resources.Priklad_popisu_oblúku_nie_je_k_dispozicii;
                 pictureBox1.Image = null;
             }
 
@@ -209,7 +209,7 @@ namespace CSTools
             }
             else
             {
-                groupBox_priklad.Text = Resources.Priklad_tabulky_nie_je_k_dispozicii;
+                groupBox_priklad.Text = Resources.Priklad_popisu_oblúku_nie_je_k_dispozicii;
                 pictureBox1.Image = null;
             }
 

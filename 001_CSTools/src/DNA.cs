@@ -1,14 +1,13 @@
 using System;
+using CSToolib;
 using System.Collections.Generic;
 using System.Text;
-using Bentley.MicroStation;
 using Bentley.MstnPlatformNET;
 using Bentley.DgnPlatformNET;
 using Bentley.GeometryNET;
 using Bentley.CifNET.SDK;
 using Bentley.CifNET.SDK.Edit;
 using Bentley.CifNET.LinearGeometry;
-using Bentley.CifNET.GeometryModel.SDK.Storage;
 using Bentley.CifNET.GeometryModel.SDK;
 using System.Windows.Forms;
 

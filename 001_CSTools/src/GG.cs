@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using Bentley.MicroStation;
-using Bentley.MicroStation.InteropServices;
 using Bentley.MstnPlatformNET;
 using Bentley.DgnPlatformNET;
-using Bentley.DgnDisplayNET;
 using Bentley.GeometryNET;
 using Bentley.CifNET.LinearGeometry;
 using Bentley.CifNET.GeometryModel.SDK;
@@ -167,6 +164,47 @@ namespace CSTools {
 			} else if (element is CircularArc) {
 				return ((CircularArc)element).SweepAngle < 0 ? Hand.Left : Hand.Right;
 			} else return Hand.None;
+		}
+
+		/// <summary>
+		/// Typ prechodu prevýšenia na začiatku elementu
+		/// </summary>
+		public static ICantPoint.TransitionType GetTransition(LinearElement element) {
+			if (element is CircularArc) return ICantPoint.TransitionType.FullCant;
+			if (element is Spiral)
+				return Thresholds.IsSpiralRadiusInfinity(((Spiral)element).StartRadius) ? ICantPoint.TransitionType.BeginTransition : ICantPoint.TransitionType.EndFullCant;
+			return ICantPoint.TransitionType.Normal;
+		}
+
+		/// <summary>
+		/// Sklon vzostupnice n = L * 1000 / zmena prevýšenia (mm) pozdĺž elementu tabuľky pre rýchlostnú schému
+		/// </summary>
+		public static double Get_nD(Table table, int speedSchemeIndex, int elementIndex) {
+			MyLinearElement me = table.meelements[elementIndex];
+			double d1 = table.cantMaster.GetCantPointAtStation(speedSchemeIndex, me.station).Proj_cant;
+			double d2 = table.cantMaster.GetCantPointAtStation(speedSchemeIndex, me.station + me.element.Length).Proj_cant;
+			return me.element.Length * 1000 / Math.Abs(d2 - d1);
+		}
+
+		/// <summary>
+		/// Sklon zmeny nedostatku prevýšenia n_I = L * 1000 / zmena nedostatku (mm) pozdĺž elementu
+		/// </summary>
+		public static double Get_nI(Table table, int speedSchemeIndex, int elementIndex) {
+			MyLinearElement me = table.meelements[elementIndex];
+			double i1 = table.cantMaster.GetCantPointAtStation(speedSchemeIndex, me.station).Defi_cant;
+			double i2 = table.cantMaster.GetCantPointAtStation(speedSchemeIndex, me.station + me.element.Length).Defi_cant;
+			return me.element.Length * 1000 / Math.Abs(i2 - i1);
+		}
+
+		/// <summary>
+		/// 'I' pre nedostatok prevýšenia, 'E' pre prebytok (záporná hodnota)
+		/// </summary>
+		public static string IE(double value) {
+			return value < 0 ? "E" : "I";
+		}
+
+		public static string IEAbs(double value) {
+			return CvD2S(Math.Abs(value), 0);
 		}
 
 		public static double Stanicenie(List<LinearElement> linear_elements, int index) {

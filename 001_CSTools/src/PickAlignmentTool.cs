@@ -1,5 +1,6 @@
 /*
- * Interactive MicroStation tool that lets the user click an alignment and hands it to a callback.
+ * Interactive MicroStation tool that lets the user click an alignment and hands it to a callback,
+ * or to the action of an ActionFor (the keyins and the docks).
  * Installing the tool starts element picking and opens the active edit connection. A data click
  * locates an element, turns it or its parent into an Alignment and asks for confirmation; on Yes
  * it calls the stored delegate and exits. A reset exits without a call, and exiting closes the
@@ -9,7 +10,6 @@ using System;
 using System.Windows.Forms;
 
 using Bentley.DgnPlatformNET;
-using Bentley.DgnPlatformNET.DgnEC;
 using Bentley.CifNET.GeometryModel.SDK;
 using Bentley.CifNET.SDK.Edit;
 using Bentley.CifNET.SDK;
@@ -18,9 +18,48 @@ using CSTools.Common;
 
 namespace CSTools
 {
+    public delegate void DelegateAlignmentFu(Alignment alignment);
+
+    public enum ActionFor { RoadTables, RailTables, RailTabParams, RailTabsPreview, RailTabCants, RailTTest, NoAction }
+
     class PickAlignmentTool : DgnElementSetTool
     {
         private ConsensusConnection m_con;
+
+        private static ActionFor actionFor;
+
+        public PickAlignmentTool(ActionFor action)
+        {
+            actionFor = action;
+            delegateAlignmentFu = ActionForAlignment;
+        }
+
+        private static void ActionForAlignment(Alignment alignment)
+        {
+            switch (actionFor)
+            {
+            case ActionFor.RoadTables:
+                RoadTables.RoadTablesMain.DrawRoadTablesForAlignment(alignment);
+                break;
+            case ActionFor.RailTables:
+                RailTables.RailTablesMain.DrawRailTables(alignment);
+                break;
+            case ActionFor.RailTabParams:
+                RailTables.RailParams.ActionTabsParams(alignment);
+                break;
+            case ActionFor.RailTabsPreview:
+                RailTables.RailTabsPreview.ActionTabsPreview(alignment);
+                break;
+            case ActionFor.RailTabCants:
+                RailTables.RailTabsCants.ActionTabsCants(alignment);
+                break;
+            case ActionFor.RailTTest:
+                RailTables.RailTTest.ActionRailTTest(alignment);
+                break;
+            case ActionFor.NoAction:
+                break;
+            }
+        }
 
         /// <summary>
         /// The field is static so that OnRestartTool can install a new instance with the same
@@ -124,6 +163,12 @@ namespace CSTools
             delegateAlignmentFu = delegateFu;
             PickAlignmentTool tool = new PickAlignmentTool(delegateFu);
             tool.InstallTool();
+        }
+
+        public static void InstallNewInstance(ActionFor action)
+        {
+            PickAlignmentTool pickAlignmentTool = new PickAlignmentTool(action);
+            pickAlignmentTool.InstallTool();
         }
         #endregion
     }

@@ -90,22 +90,22 @@ namespace CSTools
             this.tables.Add(new Table(this.dna, ++this.cislo_tabulky, this.alignment));
         }
         void AddEle(int idx) {
-            this.tables[this.tables.Count - 1].meelements.Add(new MeLinEle(this.dna, idx, this.linear_elements));
+            this.tables[this.tables.Count - 1].meelements.Add(new MyLinearElement(this.dna, idx, this.linear_elements));
         }
         void TurnNodesSetup() {
             foreach (Table t in this.tables) {
                 t.alinodes = new List<AliNode>();
                 AliNode n;
-                foreach (MeLinEle e in t.meelements) {
+                foreach (MyLinearElement e in t.meelements) {
                     n = new AliNode();
-                    n.stationing = e.stationing;
+                    n.stationing = e.station;
                     n.cantStationPoints = FindCantStationPoints(this.alignment, n.stationing);
                     t.alinodes.Add(n);                
                 }
-                MeLinEle last = t.meelements[t.meelements.Count - 1];
+                MyLinearElement last = t.meelements[t.meelements.Count - 1];
                 
                 n = new AliNode();
-                n.stationing = last.stationing + last.element.Length;
+                n.stationing = last.station + last.element.Length;
                 n.cantStationPoints = FindCantStationPoints(this.alignment, n.stationing);
                 t.alinodes.Add(n);
             }
@@ -126,8 +126,8 @@ namespace CSTools
             string s = string.Format("Popísanie geometrie je vykonané {0} tabuľkami:\r\n", this.tables.Count);
             string colon = " ";
             foreach (Table t in this.tables) {
-                s += string.Format("{0}T{1}=", colon, t.cislo_tabulky);
-                foreach (MeLinEle m in t.meelements) {
+                s += string.Format("{0}T{1}=", colon, t.table_number);
+                foreach (MyLinearElement m in t.meelements) {
                     s += m.letter;
                 }
                 colon = ",";
@@ -135,47 +135,25 @@ namespace CSTools
             return s.Trim();
         }
     } // end of RailAliTables
-    public class Table {
-        Alignment alignment;
-        public int cislo_tabulky;
-        public string tableName;
-        public string alignName;
-        public string fullName;
+    public partial class Table {
         string dna;
-        public List<MeLinEle> meelements;
         public Hand hand;
-        public List<AliNode> alinodes;
         public Table(string _dna, int _cislo_tabulky, Alignment alignment) {
-            this.meelements = new List<MeLinEle>();
+            this.meelements = new List<MyLinearElement>();
             this.dna = _dna;
-            this.cislo_tabulky = _cislo_tabulky;
+            this.table_number = _cislo_tabulky;
             this.alignment = alignment;
-            this.tableName = string.Format("T{0}", this.cislo_tabulky);
+            this.tableName = string.Format("T{0}", this.table_number);
             this.alignName = alignment.Name;
-            this.fullName = string.Format("{0}-T{1}", this.alignName, this.cislo_tabulky);
+            this.fullTableName = string.Format("{0}-T{1}", this.alignName, this.table_number);
         }
         public string GetDna() {
             string s = string.Empty;
-            foreach (MeLinEle e in this.meelements) {
+            foreach (MyLinearElement e in this.meelements) {
                 s += e.letter;
             }
             return s;
         }
-        public Hand GetHand() {
-            return GG.GetElementHand(this.meelements[0].element);
-        }
-    }
-    public class MeLinEle {
-        public string letter; // dlzka stringu = 1, t.j. jeden znak
-        public int idx;
-        public LinearElement element;
-        public MeLinEle(string dna, int index, List<LinearElement> linearElements){
-                this.letter = dna.Substring(index, 1);
-                this.idx = index;
-                this.element = linearElements[idx];
-                this.stationing = GG.Stanicenie(linearElements, idx);
-            }
-         public double stationing;
     }
 public class Sequence
     {

@@ -13,10 +13,11 @@ using Bentley.CifNET.GeometryModel.SDK;
 using Bentley.CifNET.LinearGeometry;
 using CSTools.RailTables;
 using CSTools.Common;
+using Cants = CSTools.RailTables.Cants;
 
 namespace CSTools
 {
-    public class Table
+    public partial class Table
     {
         public Alignment alignment;
 

@@ -61,7 +61,7 @@ namespace CSTools
             Turn turn;
             foreach (Table t in tables_info.tables) {
                 turn = new Turn();
-                foreach (MeLinEle me in t.meelements) {
+                foreach (MyLinearElement me in t.meelements) {
                     turn.AddElement(elements, me.idx);
                 }
                 turns.Add(turn);

@@ -130,22 +130,22 @@ namespace CSToolib
             return result;
         }
 
-        public static string BuildNormal1Normal2Normal1(string s1, string s2, string s3)
+        public static string N121(string s1, string s2, string s3)
         {
             return $"^N1{s1}^N2{s2}^N1{s3}";
         }
 
-        public static string BuildNormal2Normal3Normal2(string s1, string s2, string s3)
+        public static string N232(string s1, string s2, string s3)
         {
             return $"^N2{s1}^N3{s2}^N2{s3}";
         }
 
-        public static string BuildNormal2(string s1)
+        public static string N2(string s1)
         {
             return $"^N2{s1}";
         }
 
-        public static string BuildNormal2Normal3(string s1, string s2)
+        public static string N23(string s1, string s2)
         {
             return $"^N2{s1}^N3{s2}";
         }
@@ -153,22 +153,22 @@ namespace CSToolib
         /// <summary>
         /// These helpers only concatenate, so any input that contains '^' would start a new part.
         /// </summary>
-        public static string BuildItalic1Italic2Normal1(string i1, string i2, string n1)
+        public static string I12N1(string i1, string i2, string n1)
         {
             return $"^I1{i1}^I2{i2}^N1{n1}";
         }
 
-        public static string BuildItalic2Italic3Normal2(string i2, string i3, string n2)
+        public static string I23N2(string i2, string i3, string n2)
         {
             return $"^I2{i2}^I3{i3}^N2{n2}";
         }
 
-        public static string BuildItalic2Normal2(string i2, string n2)
+        public static string I2N2(string i2, string n2)
         {
             return $"^I2{i2}^N2{n2}";
         }
 
-        public static string BuildItalic2Italic3(string s1, string s2)
+        public static string I23(string s1, string s2)
         {
             return $"^I2{s1}^I3{s2}";
         }

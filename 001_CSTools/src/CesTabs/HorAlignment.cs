@@ -5,7 +5,6 @@ namespace CSTools.CesTabs
     using Bentley.CifNET.SDK;
     using Bentley.GeometryNET;
     using Bentley.MstnPlatformNET;
-    using Forms.Geometries;
     using System;
     using System.Collections.Generic;
     using System.Globalization;
@@ -48,7 +47,7 @@ namespace CSTools.CesTabs
             }
 
 
-            new CesTabs.HorAliInfoForm(horAli).ShowDialog();
+            new AlisInfoForm(horAli).ShowDialog();
 
 
         }

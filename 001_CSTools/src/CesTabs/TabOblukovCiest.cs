@@ -13,7 +13,6 @@ using System.Windows.Forms;
 using Bentley.GeometryNET;
 using Bentley.DgnPlatformNET;
 using Bentley.DgnPlatformNET.Elements;
-using Bentley.DgnPlatformNET.DgnEC;
 using Bentley.MstnPlatformNET;
 using System.Collections;
 

@@ -19,7 +19,7 @@ namespace CSTools.CesTabs
         public static void KresliTabulkyInteraktivne()
         {
 
-            PickAlignmentTool.InstallNewInstance();
+            PickAlignmentTool.InstallNewInstance(ActionFor.RoadTables);
         }
 
     }

@@ -1,6 +1,6 @@
 /*
  * Lets the user pick an alignment and lists the parameters of each of its geometry elements,
- * grouped by the tables that AliTables builds, while a Working form is shown.
+ * grouped by the tables that RailAliTables builds, while a Working form is shown.
  */
 using System;
 using System.Text;
@@ -26,7 +26,7 @@ namespace CSTools.Common
             try
             {
                 StringBuilder sb = new StringBuilder();
-                AliTables t = new AliTables(alignment);
+                RailAliTables t = new RailAliTables(alignment);
                 sb.AppendLine("==========================================================================================");
                 sb.AppendLine("                 " + DNAResources.Parametre_elementov_geometrie);
                 sb.AppendLine(String.Format("                           *** CSTools *** {0} ***", DateTime.Now));

@@ -20,22 +20,22 @@ namespace CSTools.Dashboard
 
         private void Button_HInfo_Click(object sender, RoutedEventArgs e)
         {
-            CSTools.Instance().HTablesInfo();
+            CSTools.Instance().AlignmentsInfo();
         }
 
         private void Button_HTables_Click(object sender, RoutedEventArgs e)
         {
-            CSTools.Instance().HTables();
+            CSTools.Instance().DrawRoadTablesAllAlignments();
         }
 
         private void Button_HTablesInteraktive_Click(object sender, RoutedEventArgs e)
         {
-            CSTools.Instance().HTablesInteraktive();
+            CSTools.Instance().DrawRoadTablesOneAlignment();
         }
 
         private void Button_Test_Click(object sender, RoutedEventArgs e)
         {
-            CSTools.Instance().Test();
+            CSTools.Instance().CSToolsTest();
         }
     }
 }

@@ -8,11 +8,6 @@ using System.Windows.Controls;
 
 // WPF part
 using Bentley.MstnPlatformNET;
-using Bentley.ResourceManagement;
-using Bentley.UI;
-using Bentley.UI.Attributes;
-using Bentley.UI.SettingsManager;
-using Bentley.UI.Threading;
 
 namespace CSTools.Deshboard
 {

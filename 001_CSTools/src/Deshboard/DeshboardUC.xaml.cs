@@ -1,14 +1,12 @@
 /*
  * Code-behind for the dashboard buttons. Each click handler only forwards to the add-in: most call
  * a method on CSTools.Instance(), the element info button calls ElementsInfo.Show, and the two
- * parameter buttons open SettingForm.
+ * parameter buttons open Parameters.
  */
 using System.Windows;
 using System.Windows.Controls;
 
 using Bentley.MstnPlatformNET;
-using Bentley.UI;
-using Bentley.UI.Attributes;
 
 using CSTools.Common;
 
@@ -45,7 +43,7 @@ namespace CSTools.Deshboard
         /// </summary>
         private void Button_Parametre_železnice_Click(object sender, RoutedEventArgs e)
         {
-            new SettingForm(true).ShowDialog();
+            new Parameters().ShowDialog();
         }
 
         private void Button_Popis_železnicu_Click(object sender, RoutedEventArgs e)
@@ -55,7 +53,7 @@ namespace CSTools.Deshboard
 
         private void Button_Parametre_cesty_Click(object sender, RoutedEventArgs e)
         {
-            new SettingForm(false).ShowDialog();
+            new Parameters().ShowDialog();
         }
 
         private void Button_Popis_cestu_Click(object sender, RoutedEventArgs e)

@@ -1063,5 +1063,60 @@ namespace CSTools.Properties {
                 return ResourceManager.GetString("Zruš", resourceCulture);
             }
         }
+    
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Porovnanie nedostatkov prevýšení.
+        /// </summary>
+        public static string Porovnanie_nedostatkov_prevýšení {
+            get {
+                return ResourceManager.GetString("Porovnanie_nedostatkov_prevýšení", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Prevýšenia pre rýchlostnú schému.
+        /// </summary>
+        public static string Prevýšenia_pre_rýchlostnú_schému {
+            get {
+                return ResourceManager.GetString("Prevýšenia_pre_rýchlostnú_schému", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to neobsahuje žiadne prevýšenia.
+        /// </summary>
+        public static string neobsahuje_žiadne_prevýšenia {
+            get {
+                return ResourceManager.GetString("neobsahuje_žiadne_prevýšenia", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to rýchlostné schémy.
+        /// </summary>
+        public static string rýchlostné_schémy {
+            get {
+                return ResourceManager.GetString("rýchlostné_schémy", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to rýchlostnú schému.
+        /// </summary>
+        public static string rýchlostnú_schému {
+            get {
+                return ResourceManager.GetString("rýchlostnú_schému", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to zoradené podľa rýchlostnej schémy.
+        /// </summary>
+        public static string zoradené_podľa_rýchlostnej_schémy {
+            get {
+                return ResourceManager.GetString("zoradené_podľa_rýchlostnej_schémy", resourceCulture);
+            }
+        }
     }
 }

@@ -234,7 +234,7 @@ namespace CSTools.RailTables {
     /// <summary>
     /// RAIL tables as described by Slovak guideline ŽSR S10/5
     /// </summary>
-    public class RailTable_AC {
+    public partial class RailTable_AC {
         /// <summary>
         /// Same shared static state as the other builders, filled by this class's Essential and
         /// read by its GetEscText.
@@ -560,7 +560,7 @@ namespace CSTools.RailTables {
     /// <summary>
     /// RAIL tables as described by Slovak guideline ŽSR S10/5
     /// </summary>
-    public class RailTable_PAP {
+    public partial class RailTable_PAP {
         static Table table;
         static SpeedSchemes speedSchemes;
         /// <summary>

@@ -28,10 +28,10 @@ namespace CSTools.RailTables
 			foreach (Table table in railAliTables.tables)
 			{
 				stringBuilder.AppendLine("================================================================");
-				stringBuilder.AppendLine($"Tabuľka č.{table.cislo_tabulky}: {table.GetDna()}");
-				foreach (MeLinEle meelement in table.meelements)
+				stringBuilder.AppendLine($"Tabuľka č.{table.table_number}: {table.GetDna()}");
+				foreach (MyLinearElement meelement in table.meelements)
 				{
-					stringBuilder.AppendLine($"Staničenie: {meelement.stationing}");
+					stringBuilder.AppendLine($"Staničenie: {meelement.station}");
 					stringBuilder.AppendLine(PrintProperties.LinearElementProps(railAliTables.linear_elements[meelement.idx]));
 				}
 			}

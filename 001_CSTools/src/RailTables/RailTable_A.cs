@@ -8,10 +8,8 @@ using Bentley.CifNET.GeometryModel.SDK;
 using Bentley.CifNET.LinearGeometry;
 using Bentley.GeometryNET;
 using CSTools.RailTables.Cants;
-using CSTools.RailTables.TableHelpers;
 using CSToolib;
 using static CSToolib.Texting;
-using GG = CSTools.RailTables.TableHelpers.GeometryHelper;
 
 namespace CSTools.RailTables
 {

@@ -6,7 +6,7 @@ using CSTools.Common;
 
 namespace CSTools.RailTables
 {
-	public class RailTable_AC
+	public partial class RailTable_AC
 	{
 		public static List<string> GetRows(Table table)
 		{

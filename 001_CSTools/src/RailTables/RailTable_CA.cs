@@ -9,10 +9,8 @@
 using System.Linq;
 using Bentley.CifNET.LinearGeometry;
 using CSTools.RailTables.Cants;
-using CSTools.RailTables.TableHelpers;
 using CSToolib;
 using static CSToolib.Texting;
-using GG = CSTools.RailTables.TableHelpers.GeometryHelper;
 
 namespace CSTools.RailTables
 {

@@ -3,6 +3,7 @@ using Bentley.GeometryNET;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Bentley.CifNET.LinearGeometry;
+using CSToolib;
 
 
 namespace CSTools.RailTables
@@ -10,7 +11,7 @@ namespace CSTools.RailTables
     /// <summary>
     /// Trieda naplni cells pre tabulku RailTable_CAC
     /// </summary>
-    public class RailTable_CAC
+    public partial class RailTable_CAC
     {
         public static List<string> GetRows(Table table)
         {

@@ -9,15 +9,13 @@
 using System.Linq;
 using Bentley.CifNET.LinearGeometry;
 using CSTools.RailTables.Cants;
-using CSTools.RailTables.TableHelpers;
 using CSToolib;
-using GG = CSTools.RailTables.TableHelpers.GeometryHelper;
 using Res = CSTools.Properties.Resources;
 using static CSToolib.Texting;
 
 namespace CSTools.RailTables
 {
-    public class RailTable_CAC
+    public partial class RailTable_CAC
     {
         /// <summary>
         /// Every field is static and overwritten on each DrawOrPrint call, so values from one table

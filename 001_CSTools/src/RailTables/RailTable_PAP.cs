@@ -8,7 +8,7 @@ using Bentley.CifNET.LinearGeometry;
 
 namespace CSTools.RailTables
 {
-    public class RailTable_PAP
+    public partial class RailTable_PAP
     {
         public static List<string> GetRows(Table table)
         {

@@ -35,7 +35,7 @@ namespace CSTools.RailTables
             foreach (var table in railTables.tables)
             {
                 sb.AppendLine("================================================================");
-                sb.AppendLine(String.Format("Tabuľka č.{0}, DNA: {1}", table.cislo_tabulky, table.GetDna()));
+                sb.AppendLine(String.Format("Tabuľka č.{0}, DNA: {1}", table.table_number, table.GetDna()));
                 sb.AppendLine("------------------");
                 List<string> rlines = RailTablesMain.GetRailTableRows(table);
                 foreach (var row in rlines)

@@ -7,10 +7,8 @@
  * ratios.
  */
 using Bentley.CifNET.GeometryModel.SDK;
-using CSTools.RailTables.TableHelpers;
 using System.Collections.Generic;
 using System.Linq;
-using GG = CSTools.RailTables.TableHelpers.GeometryHelper;
 
 namespace CSTools.RailTables
 {

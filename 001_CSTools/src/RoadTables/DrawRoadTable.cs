@@ -18,7 +18,6 @@ using Bentley.DgnPlatformNET.Elements;
 using Bentley.MstnPlatformNET;
 using Bentley.CifNET.LinearGeometry;
 using Bentley.CifNET.GeometryModel.SDK;
-using Bentley.DgnPlatformNET.DgnEC;
 using Bentley.GeometryNET;
 using CSToolib;
 

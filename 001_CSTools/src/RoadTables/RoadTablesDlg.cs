@@ -9,7 +9,7 @@ namespace CSTools.RoadTables
 		public RoadTablesDlg(CSTools cSTools)
 		{
 			RoadTablesUC content = new RoadTablesUC();
-			((ContentControl)this).Content = content;
+			Content = content;
 			Title = "RoadTables";
 
 			((DockableWindow)(object)this).Attach(cSTools, "dockCSToolsRoadTabsWindow", new Size((int)content.MinWidth, (int)content.MinHeight));

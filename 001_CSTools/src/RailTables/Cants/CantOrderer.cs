@@ -6,6 +6,7 @@
  * filled.
  */
 using CSTools.Common;
+using Bentley.CifNET.GeometryModel.SDK;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -11,7 +11,6 @@ using Bentley.CifNET.LinearGeometry;
 using CSTools.Common;
 using CSTools.Properties;
 using CSToolib;
-using Microsoft.Office.Interop.Excel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

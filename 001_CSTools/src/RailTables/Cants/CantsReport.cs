@@ -12,6 +12,7 @@ using System.Text;
 using Bentley.CifNET.GeometryModel.SDK;
 using Bentley.DgnPlatformNET;
 using System.Windows.Forms;
+using CSTools.Properties;
 
 namespace CSTools.RailTables.Cants
 {
@@ -48,7 +49,7 @@ namespace CSTools.RailTables.Cants
                     return;
                 }
 
-                AliTables t = new AliTables(alignment);
+                RailAliTables t = new RailAliTables(alignment);
 
                 StringBuilder sb = new StringBuilder();
 
