@@ -76,7 +76,8 @@ namespace HostStandIn
                     case "speed":
                         if (alignment.ActiveSpeedTable == null) alignment.ActiveSpeedTable = new SpeedTable();
                         var section = new SpeedSection { Station = D(w[1]) };
-                        foreach (string v in w.Skip(2)) section.speeds.Add(new DesignSpeed { Start = D(v) / 3.6, End = D(v) / 3.6 });
+                        // a section holds five design speeds; the ones not given are 0
+                        foreach (string v in w.Skip(2).Concat(Enumerable.Repeat("0", 5)).Take(5)) section.speeds.Add(new DesignSpeed { Start = D(v) / 3.6, End = D(v) / 3.6 });
                         alignment.ActiveSpeedTable.sections.Add(section);
                         break;
                     case "cant":
