@@ -371,6 +371,6 @@ namespace Bentley.DgnPlatformNET.Elements
             rotation += transform.Transform.RotationDegrees;
         }
         public override string ToString() =>
-            base.ToString() + " text=\"" + text.ToString().Replace(Environment.NewLine, " | ") + "\"";
+            base.ToString() + " text=\"" + text.ToString().Replace("\r\n", "\n").Replace("\n", " | ") + "\"";
     }
 }
