@@ -63,7 +63,6 @@ namespace CSTools.Tests
                 foreach (string line in lines) host.StandardInput.WriteLine(line);
                 host.StandardInput.Close();
                 Output = host.StandardOutput.ReadToEnd();
-                File.WriteAllText(Path.GetTempPath() + "host-run.txt", Output);
                 host.WaitForExit();
             }
         }

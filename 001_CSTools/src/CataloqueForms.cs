@@ -228,6 +228,7 @@ namespace CSTools
         /// </summary>
         private void button_draw_Click(object sender, EventArgs e)
         {
+            if (!AcceptRailNumber()) return;
             SaveSettings();
 
             GenerateTables.DrawTables(catq);
@@ -239,6 +240,7 @@ namespace CSTools
         /// </summary>
         private void button_view_Click(object sender, EventArgs e)
         {
+            if (!AcceptRailNumber()) return;
             SaveSettings();
 
             GenerateTables.ViewTables(catq);
