@@ -1,7 +1,7 @@
 /*
  * Turns short markup strings into formatted text blocks for the active model. Callers set the six
  * public style names, then call UseItalic to copy them into the private names that MakeTextBlock
- * actually reads. Markup can then be built with the Build helpers or written by hand.
+ * actually reads. Markup can then be built with the helpers (N2, I23N2, ...) or written by hand.
  * MakeTextBlock resolves each style name through GetDgnTextStyleElseActive, which asks
  * TextStyleMaster and falls back to the file's active style.
  */
