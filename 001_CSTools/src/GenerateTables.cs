@@ -40,7 +40,6 @@ namespace CSTools
             foreach (Alignment alignment in catq.alignments)
             {
                 catq.aliTables = new RailAliTables(alignment);
-                SpeedSchemes speedSchemes = new SpeedSchemes(alignment);
                 CantMaster cantMaster = new CantMaster(alignment);
                 // študijný typ (11, 51) = Typ 0, typ DÚR (13) a cesta s menom geometrie (52) = Typ 1
                 int typ = catq.activeIsRail ? (catq.rlType == 13 ? 1 : 0) : (catq.rdType == 52 ? 1 : 0);
@@ -51,7 +50,7 @@ namespace CSTools
                     table.VerticalThings = catq.verticalThings;
                     table.alignment_number = catq.rail_number;
                     table.arc_number = table.table_number;
-                    table.speedSchemes = speedSchemes;
+                    table.speedSchemes = cantMaster.speedSchemes;
                     table.cantMaster = cantMaster.valid ? cantMaster : null;
                 }
                 if (catq.activeIsRail) sb.Append(GenerateRailTables.DrawOrPrint(catq, draw));
