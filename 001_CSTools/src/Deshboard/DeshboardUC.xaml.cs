@@ -38,8 +38,8 @@ namespace CSTools.Deshboard
         }
 
         /// <summary>
-        /// ShowDialog blocks until the form closes; this handler passes true, while
-        /// Button_Parametre_cesty_Click opens the same form with false.
+        /// ShowDialog blocks until the form closes; Button_Parametre_cesty_Click opens
+        /// the same Parameters form, which holds the rail and the road values.
         /// </summary>
         private void Button_Parametre_železnice_Click(object sender, RoutedEventArgs e)
         {
