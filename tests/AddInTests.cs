@@ -54,6 +54,24 @@ namespace CSTools.Tests
             Assert.Equal(new[] { "TwoCurves-T1", "TwoCurves-T2" }, turns.Select(t => t.TableName));
             Assert.Equal(new[] { 50.0, 90, 150, 190 }, turns[0].turnnodes.Select(n => Math.Round(n.stationing, 6)));
             Assert.Equal(new[] { "A", "a" }, new RailAliTables(Named("Reverse")).tables.Select(t => t.GetDna()));
+            var spirals = new RailAliTables(Named("TwoSpirals"));
+            Assert.True(spirals.AllRight, spirals.protocol);
+            Assert.Equal(new[] { "CC" }, spirals.tables.Select(t => t.GetDna()));
+        }
+
+        [Fact]
+        public void RampRatiosComeFromTheCantChangeAlongEachSpiral()
+        {
+            Paths.Load(Paths.Data("rules.drawing"));
+            var tables = new RailAliTables(Named("Mixed"));
+            Assert.Equal(new[] { "PAP", "AC" }, tables.tables.Select(t => t.GetDna()));
+            Assert.StartsWith("n=6.67; ", RailTablesMain.GetRailTableRows(tables.tables[0])[2]);
+            var catq = new Catq(Catq.Kind.Rail) { rail_number = 1, rlType = 11, verticalThings = true };
+            catq.alignments.Add(Named("Mixed"));
+            Assert.Contains("Lk=50.000m; n =833.3", GenerateTables.ViewTables(catq));
+            catq.alignments[0] = Named("TwoCurves");
+            Dialogs shown = Dialogs.Run(() => GenerateTables.ViewTables(catq), "OK");
+            Assert.Contains("TwoCurves - Prevýšenia nie sú k dispozícii", Assert.Single(shown.Seen));
         }
 
         [Fact]
@@ -76,7 +94,7 @@ namespace CSTools.Tests
             string preview = Paths.ReportOf(() => Pick(addIn.RailTablesPreview, 100, 1));
             Assert.Contains("Tabuľka č.1, DNA: CAC", preview);
             Assert.Contains("R=1200m", preview);
-            Assert.Contains("n=53.33; lp=79.996m; lo=80.000m; klotoida", preview);
+            Assert.Contains("n=8.33; lp=79.996m; lo=80.000m; klotoida", preview);
             string parameters = Paths.ReportOf(() => Pick(addIn.RailTablesParams, 100, 1));
             Assert.Contains("Tabuľka č.1: CAC", parameters);
             Assert.Contains("Parameter A: 309.839", parameters);
@@ -148,8 +166,23 @@ namespace CSTools.Tests
             Assert.Equal(55, stored.Cst_rdtab_offset);
             Assert.Equal("CST_RailTables", stored.Cst_rltab_level);
             Assert.Equal(7u, stored.setts.rlColor);
-            Dialogs.Run(() => new Parameters().ShowDialog(), Type("textBox_farba_z", "abc", "button_ok"), "close");
+            Dialogs bad = Dialogs.Run(() => new Parameters().ShowDialog(), Type("textBox_farba_z", "abc", "button_ok"), "close", "close");
+            Assert.StartsWith("Upozornenie: ", bad.Seen[1]);
             Assert.Equal(7u, new Catq().Cst_rltab_color);
+        }
+
+        [Fact]
+        public void AnOffsetThatIsNotANumberKeepsItsDefault()
+        {
+            Paths.Load(Paths.Sample);
+            Environment.SetEnvironmentVariable("CST_RDTAB_OFFSET", "6o");
+            try
+            {
+                var cfgvars = (Cfgvars)Activator.CreateInstance(typeof(Cfgvars), true);
+                Assert.Equal(60, cfgvars.Cst_rdtab_offset);
+                Assert.False(cfgvars.CfgVarsInitialization());
+            }
+            finally { Environment.SetEnvironmentVariable("CST_RDTAB_OFFSET", null); }
         }
 
         [Fact]

@@ -15,7 +15,7 @@ namespace CSTools.Tests
             "CSTOOLS ROADTABLES ALL", "No",
             "CSTOOLS ROADTABLES ALL", "Yes",
             "CSTOOLS ROADTABLES ONE", "point 5000,5000", "point 100,1", "Yes",
-            "CSTOOLS ROADTABLES INFO", "reset", "point 100,1",
+            "CSTOOLS ROADTABLES INFO", "OK", "point 100,1",
             "CSTOOLS RAILTABLES ONE", "point 100,1", "Yes",
             "CSTOOLS RAILTABLES ONE", "point 150,4000", "Yes", "OK",
             "CSTOOLS RAILTABLES ALL", "Yes", "OK", "OK",
@@ -44,6 +44,7 @@ namespace CSTools.Tests
             Assert.Contains("CSToolsTest", run.After("cstools test"));
             Assert.Contains("Funkcia bude implementovaná v nasledujúcej verzii", run.After("CSTOOLS NOTREADY"));
             Assert.Contains("unknown keyin: CSTOOLS NOSUCH", run.After("CSTOOLS NOSUCH"));
+            Assert.Contains("RoadAlignmentInfo", run.After("CSTOOLS ROADTABLES INFO"));
         }
 
         [Fact]
@@ -90,7 +91,7 @@ namespace CSTools.Tests
         {
             string drawn = run.After("Yes", 3);
             Assert.Contains("added text level=CST_RailTables", drawn);
-            Assert.Contains("groups=Rail1,T1 text=\"R=1200m | V=80km/h; p=120mm;  I=-57mm; alfa=12.201879g; do=150m; Do=310m | n=53.33; lp=79.996m; lo=80.000m; klotoida | n=53.33;", drawn);
+            Assert.Contains("groups=Rail1,T1 text=\"R=1200m | V=80km/h; p=120mm;  I=-57mm; alfa=12.201879g; do=150m; Do=310m | n=8.33; lp=79.996m; lo=80.000m; klotoida | n=8.33;", drawn);
             Assert.Contains("Pre oblúk AC v staničení 100m nie sú definované prevýšenia", run.After("Yes", 4));
         }
 

@@ -16,7 +16,7 @@ namespace CSTools {
 		public static void AlignmentsInfo() {
 			Dictionary<string, string> temp = new Dictionary<string, string>();
 			List<Alignment> alignments = GetAlignments();
-			foreach (Alignment al in alignments) {
+			foreach (Alignment al in alignments ?? new List<Alignment>()) {
 				if (!al.IsFinalElement) continue;
 				string alName = "Unnamed";
 				string alFeatureName = "";

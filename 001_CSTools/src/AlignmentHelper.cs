@@ -262,12 +262,12 @@ namespace CSTools
         }
 
         /// <summary>
-        /// An empty list shows an error and returns false. Otherwise the message wording depends on
-        /// the count (1, 2 to 4, or 5 and more), and the method returns true only for Yes.
+        /// A missing or empty list shows an error and returns false. Otherwise the message wording
+        /// depends on the count (1, 2 to 4, or 5 and more), and the method returns true only for Yes.
         /// </summary>
         public static bool AlignmentsQuestion(List<Alignment> alignments)
         {
-            int n = alignments.Count;
+            int n = alignments == null ? 0 : alignments.Count;
             if (n == 0)
             {
                 System.Windows.Forms.MessageBox.Show("Nenašla sa žiadna geometria",

@@ -91,7 +91,7 @@ namespace CSTools
             double DeVa = double.Parse(DefaultValue);
             string variable = ConfigurationManager.GetVariable(VariableName);
             LogovaniePriradenia(variable, VariableName, DefaultValue);
-            if (variable != null) if (double.TryParse(variable, out DeVa)) return DeVa;
+            if (variable != null) if (double.TryParse(variable, out double value)) return value;
             AllVariablesFound = false;
             return DeVa;
         }
@@ -105,7 +105,7 @@ namespace CSTools
                 // A trimmed "-1" is mapped to uint.MaxValue before parsing, because uint.TryParse
                 // rejects negative numbers.
                 if (variable.Trim() == "-1") return uint.MaxValue;
-                if (uint.TryParse(variable, out DeVa)) return DeVa;
+                if (uint.TryParse(variable, out uint value)) return value;
             }
             AllVariablesFound = false;
             return DeVa;

@@ -34,7 +34,7 @@ namespace CSTools
 
 		public static void CmdRoadTablesInfo(string unparsed)
 		{
-			CSTools.Instance().DrawRoadTablesOneAlignment();
+			CSTools.Instance().RoadAlignmentInfo();
 		}
 
 		public static void CmdShowRailTablesDialog(string unparsed)

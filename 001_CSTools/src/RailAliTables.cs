@@ -67,6 +67,8 @@ namespace CSTools
                             this.Nextab();
                             this.AddEle(i);
                             this.AddEle(i + 1);
+                            priznak[i]++;
+                            priznak[i + 1]++;
                         }
                         break;
                     default: break;

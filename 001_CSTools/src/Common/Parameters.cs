@@ -141,8 +141,8 @@ namespace CSTools.Common
 
         /// <summary>
         /// Every field is parsed before SaveSettings runs, so one bad field saves nothing. For
-        /// example, "abc", an empty box or "-1" makes uint.Parse throw. The empty catch then
-        /// ignores the error and the dialog stays open with no message.
+        /// example, "abc", an empty box or "-1" makes uint.Parse throw. The catch then shows the
+        /// error and the dialog stays open.
         /// </summary>
         private void button_ok_Click(object sender, EventArgs e)
         {
@@ -163,7 +163,10 @@ namespace CSTools.Common
 
                 Close();
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, global::CSTools.Properties.Resources.Upozornenie, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
 
         }
 

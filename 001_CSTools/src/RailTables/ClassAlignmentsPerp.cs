@@ -90,9 +90,9 @@ namespace CSTools.RailTables {
                 var for_ = table.cantMaster.GetCantPointAtStation(0, station);
                 Dpr = for_.Proj_cant;
                 Ipr = for_.Defi_cant;
-                // Projected cant at meelements[0].station, the reference against which the cant
-                // change D is measured.
-                var min_ = table.cantMaster.GetCantPointAtStation(0, table.meelements[0].station);
+                // Projected cant at the far end of the spiral, the reference against which the
+                // cant change D is measured.
+                var min_ = table.cantMaster.GetCantPointAtStation(0, table.meelements[1].station + MEl1.Length);
                 var minus = min_.Proj_cant;
                 // medzi1 is ",m" only when the reference cant is positive, otherwise empty.
                 medzi1 = minus > 0.0 ? ",m" : "";
@@ -211,7 +211,7 @@ namespace CSTools.RailTables {
         /// same label.
         /// </summary>
         public static string DrawOrPrint(Table _table, bool draw) {
-            Essential(_table);
+            if (!Essential(_table)) throw new Common.CSToolsException(false, _table.alignName + " - Prevýšenia nie sú k dispozícii");
 
             // Span is the first and last element index of this two-element layout, set before the
             // table reaches DrawRailTable.Draw.
@@ -268,8 +268,8 @@ namespace CSTools.RailTables {
 
             var MEl0 = (Bentley.CifNET.LinearGeometry.CircularArc)(table.meelements[0].element);
             var MEl1 = (Bentley.CifNET.LinearGeometry.Spiral)(table.meelements[1].element);
-            // Label station here is that of meelements[0], the arc, so speeds, cant and the cant
-            // reference are all sampled at that one station.
+            // Label station here is that of meelements[0], the arc, so speeds and cant are sampled
+            // there; the cant reference is the far end of the spiral.
             station = table.meelements[0].station;
             R = MEl0.Radius; R_ = GG.CvD2S_(R, 3)??"";
             Li = MEl0.Length; Li_ = GG.CvD2S_(Li, 3)??"";
@@ -294,7 +294,7 @@ namespace CSTools.RailTables {
                 var for_ = table.cantMaster.GetCantPointAtStation(0, station);
                 Dpr = for_.Proj_cant;
                 Ipr = for_.Defi_cant;
-                var min_ = table.cantMaster.GetCantPointAtStation(0, table.meelements[0].station);
+                var min_ = table.cantMaster.GetCantPointAtStation(0, table.meelements[1].station + MEl1.Length);
                 var minus = min_.Proj_cant;
                 medzi1 = minus > 0.0 ? ",m" : "";
                 var D = Math.Abs(Dpr - minus);
@@ -378,7 +378,7 @@ namespace CSTools.RailTables {
         /// Same entry flow as the other builders; the span again runs from element 0 to 1.
         /// </summary>
         public static string DrawOrPrint(Table _table, bool draw) {
-            Essential(_table);
+            if (!Essential(_table)) throw new Common.CSToolsException(false, _table.alignName + " - Prevýšenia nie sú k dispozícii");
 
             table.BegPointIdx = 0;
             table.EndPointIdx = 1;
@@ -539,7 +539,7 @@ namespace CSTools.RailTables {
         /// Same entry flow; the span again runs from element 0 to 1.
         /// </summary>
         public static string DrawOrPrint(Table _table, bool draw) {
-            Essential(_table);
+            if (!Essential(_table)) throw new Common.CSToolsException(false, _table.alignName + " - Prevýšenia nie sú k dispozícii");
 
             table.BegPointIdx = 0;
             table.EndPointIdx = 1;
@@ -610,8 +610,9 @@ namespace CSTools.RailTables {
             Lp1 = MEl1.Length; Lp1_ = GG.CvD2S_(Lp1, 3) ?? "";
             Lp2 = MEl2.Length; Lp2_ = GG.CvD2S_(Lp2, 3) ?? "";
             symetria = Thresholds.AreLengthsSame(Lp1, Lp2) && Thresholds.AreLengthsSame(MEl1.Constant, MEl2.Constant);
-            // Directions are cleared first so they stay empty when no cant is requested.
-            tend1 = tend2 = "";
+            // Directions and markers are cleared first so they stay empty when no cant is
+            // requested.
+            tend1 = tend2 = medzi1 = medzi2 = "";
 
             m1 = AlignmentHelper.OdsadenieKrOblukaKubickejParaboly(Lp1, R);
             // Each spiral gets its own shift from its length and the shared radius, so equal
@@ -771,7 +772,7 @@ namespace CSTools.RailTables {
         /// Same entry flow as the two-element builders.
         /// </summary>
         public static string DrawOrPrint(Table _table, bool draw) {
-            Essential(_table);
+            if (!Essential(_table)) throw new Common.CSToolsException(false, _table.alignName + " - Prevýšenia nie sú k dispozícii");
 
             table.BegPointIdx = 0;
             // The span covers all three elements, so EndPointIdx is 2.

@@ -33,7 +33,7 @@ namespace CSTools.RailTables
 			string text6 = GG.CvD2S(((LinearElement)circularArc).Length, 3);
 			string text7 = GG.CvD2S(((LinearElement)circularArc).Length + ((LinearElement)spiral).Length, 3);
 			list.Add("V=" + text + "km/h; p=" + text2 + "mm;  I=" + text3 + "mm; alfa=" + text5 + "g; do=" + text6 + "m; Do=" + text7 + "m");
-			string text8 = GG.CvD2S(((LinearElement)spiral).Length / num2 * num, 2);
+			string text8 = GG.CvD2S(((LinearElement)spiral).Length * 1000.0 / (num2 * num), 2);
 			string text9 = GG.StringMedzilahla(spiral) + "klotoida";
 			string item = "n=" + text8 + "; lp=" + GG.CvD2S_(spiral.LongChord, 3) + "m; lo=" + GG.CvD2S_(((LinearElement)spiral).Length, 3) + "m; " + text9;
 			list.Add(item);

@@ -37,7 +37,7 @@ namespace CSTools.RailTables
         /// <summary>
         /// Element 1 must be a CircularArc and element 0 a Spiral, or the casts throw. The method
         /// returns false only when vertical data is requested and no cant master exists, and
-        /// DrawOrPrint ignores that result.
+        /// DrawOrPrint then stops with an exception instead of building the text.
         /// </summary>
         static bool Essential(Table _table)
         {
@@ -161,7 +161,7 @@ namespace CSTools.RailTables
         }
         public static string DrawOrPrint(Table _table, bool draw)
         {
-            Essential(_table);
+            if (!Essential(_table)) throw new Common.CSToolsException(false, _table.alignName + " - Prevýšenia nie sú k dispozícii");
             table.BegPointIdx = 0;
             // The table ends at the arc, which is element 1.
             table.EndPointIdx = 1;

@@ -53,8 +53,8 @@ namespace CSTools.RailTables
                 double Vx = csp.DesignSpeed * 3.6;
             }
 
-            double n = sp.Length / p * Vkmh;
-            double m = sp2.Length / p * Vkmh;
+            double n = sp.Length * 1000.0 / (p * Vkmh);
+            double m = sp2.Length * 1000.0 / (p * Vkmh);
 
             string strn = GG.CvD2S(n, 2);
             string strm = GG.CvD2S(m, 2);

@@ -49,7 +49,7 @@ namespace CSTools.RailTables
 
         public static string DrawOrPrint(Table _table, bool draw)
         {
-            Essential(_table);
+            if (!Essential(_table)) throw new Common.CSToolsException(false, _table.alignName + " - Prevýšenia nie sú k dispozícii");
             // The table starts at the first spiral and ends at the second, with the arc as the
             // middle element.
             table.BegPointIdx = 0;
@@ -98,7 +98,7 @@ namespace CSTools.RailTables
             // Both the lengths and the spiral constants must agree within the Thresholds tolerance
             // for the curve to count as symmetric.
             symetria = Thresholds.AreLengthsSame(Lk1, Lk2) && Thresholds.AreLengthsSame(sp1.Constant, sp2.Constant);
-            tend1 = tend2 = "";
+            tend1 = tend2 = medzi1 = medzi2 = "";
             // m1 and m2 come from each spiral's length and the arc radius. m_ is used by the
             // symmetric layout, and m1_ and m2_ by the two-sided layout.
             m1 = AlignmentHelper.OdsadenieKrOblukaKlotoidy(Lk1, R);
@@ -185,8 +185,9 @@ namespace CSTools.RailTables
             string vmaxS = speedSchemes.items.ElementAt(0).GetDesignSpeedAtStation(station).V;
             Bentley.CifNET.GeometryModel.SDK.CantStationPoint cantStationPoint = table.cantMaster.GetCantStationPointForSpeedSchemeAtStation(0, station);
             // Cant times 1000 is rounded up, while deficiency is rounded to the nearest value. For
-            // example, 0.0751 gives Dv = 76.
-            double Dv = System.Math.Ceiling(cantStationPoint.Cant * 1000);
+            // example, 0.0751 gives Dv = 76. The product is first rounded to 0.001 mm, so binary
+            // noise such as 120.00000000000001 stays 120.
+            double Dv = System.Math.Ceiling(System.Math.Round(cantStationPoint.Cant * 1000, 3));
             double Iv = System.Math.Round(cantStationPoint.CantDeficiency * 1000, 0);
 
             // These are ramp values for scheme 0 at element 0 (the first spiral) and element 2
@@ -208,7 +209,7 @@ namespace CSTools.RailTables
             double vmax1 = speedSchemes.items.ElementAt(2).GetDesignSpeedAtStation(station).designSpeed.Start * 3.6;
             string vmaxS1 = speedSchemes.items.ElementAt(2).GetDesignSpeedAtStation(station).V;
             cantStationPoint = table.cantMaster.GetCantStationPointForSpeedSchemeAtStation(2, station);
-            double Dv1 = System.Math.Ceiling(cantStationPoint.Cant * 1000);
+            double Dv1 = System.Math.Ceiling(System.Math.Round(cantStationPoint.Cant * 1000, 3));
             double Iv1 = System.Math.Round(cantStationPoint.CantDeficiency * 1000, 0);
 
             double nDvLp = GG.Get_nD(table, 2, 0);

@@ -41,8 +41,8 @@ namespace CSTools.RailTables
 
             rows.Add("V=" + strV + "km/h; p=" + strp + "mm;  I=" + strIdef + "mm; alfa=" + strAlfa + "g; do=" + strDo + "m; Do=" + strDoo + "m");
 
-            double n = sp.Length / p * Vkmh;
-            double m = sp2.Length / p * Vkmh;
+            double n = sp.Length * 1000.0 / (p * Vkmh);
+            double m = sp2.Length * 1000.0 / (p * Vkmh);
             string strn = GG.CvD2S(n, 2);
             string strm = GG.CvD2S(m, 2);
             string nm = GG.StringMedzilahla(sp) + "kub. parabola";

@@ -90,7 +90,7 @@ namespace CSTools.RailTables
             sb.AppendLine(String.Format("                   *** CSTools *** {0} ***", DateTime.Now));
             sb.AppendLine("==========================================================================================");
             sb.AppendLine(DNA.Legenda());
-            foreach (Alignment alignment in AlignmentHelper.GetAlignments())
+            foreach (Alignment alignment in AlignmentHelper.GetAlignments() ?? new List<Alignment>())
             {
                 RailAliTables railAliTables = new RailAliTables(alignment);
                 sb.AppendLine("");

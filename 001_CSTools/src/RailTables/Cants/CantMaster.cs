@@ -145,9 +145,10 @@ namespace CSTools.RailTables.Cants
                 cantPoint.Speed = speedSchemes.items.ElementAt(speed_scheme_index).GetDesignSpeedAtStation(station).designSpeed.Start * 3.6;
 
                 // Applied cant in metres is turned into millimetres and rounded up: 0.1203 gives
-                // 120.3, then 121 mm; a value within the zero-length tolerance becomes 0.
+                // 120.3, then 121 mm; the product is first rounded to 0.001 mm against binary
+                // noise, and a value within the zero-length tolerance becomes 0.
                 if (Thresholds.IsNonZeroLength(projected_cant))
-                    cantPoint.Proj_cant = System.Math.Ceiling(projected_cant * 1000);
+                    cantPoint.Proj_cant = System.Math.Ceiling(System.Math.Round(projected_cant * 1000, 3));
                 else
                     cantPoint.Proj_cant = 0;
 
