@@ -131,7 +131,7 @@ namespace CSTools
                 AlignmentHelper.AlignmentsInfo();
             }
             catch {
-                MessageBox.Show("HorizontInfo", "Problem in HorizontInfo");
+                MessageBox.Show("Problem in HorizontInfo", "HorizontInfo");
             }
         }
 
@@ -220,7 +220,7 @@ namespace CSTools
                RoadTablesMain.DrawAllRoadTables();
             }
             catch {
-                System.Windows.Forms.MessageBox.Show("HorizontalAli", "Problém v 'KresliTabulky'");
+                System.Windows.Forms.MessageBox.Show("Problém v 'KresliTabulky'", "HorizontalAli");
             }
         }
         internal void DrawRoadTablesOneAlignment() {
@@ -229,7 +229,7 @@ namespace CSTools
                 PickAlignmentTool.InstallNewInstance(ActionFor.RoadTables);                     
              }
             catch {
-                System.Windows.Forms.MessageBox.Show("HorizontalAli", "Problem v 'KresliTabulkyInteraktivne'");
+                System.Windows.Forms.MessageBox.Show("Problem v 'KresliTabulkyInteraktivne'", "HorizontalAli");
             }            
         }
         #endregion

@@ -158,6 +158,7 @@ namespace CSTools
             //Ak je obrázok, tak ho zobrazím ak nie, tak zobrazím že obrázok nie je...
             //... a z okna vymažem starý obrázok.
             string img2 = Path.Combine(imgFolder, img);
+            pictureBox1.Image?.Dispose();
             // If no rail button is checked, img stays empty and img2 is just imgFolder.
             // File.Exists returns false for a directory, so the "not available" caption is shown.
             if (File.Exists(img2))
@@ -202,6 +203,7 @@ namespace CSTools
             //Ak je obrázok, tak ho zobrazím ak nie, tak zobrazím že obrázok nie je...
             //... a z okna vymažem starý obrázok.
             string img2 = Path.Combine(imgFolder, img);
+            pictureBox1.Image?.Dispose();
             if (File.Exists(img2))
             {
                 groupBox_priklad.Text = Resources.Príklad_popisu_oblúku;

@@ -69,12 +69,13 @@ namespace CSToolib
             if (!System.IO.File.Exists(loggfile))
                 return false;
 
-            var proc = new Process
+            using (var proc = new Process
             {
                 StartInfo = { FileName = "notepad.exe", Arguments = loggfile }
-            };
-
-            return proc.Start();
+            })
+            {
+                return proc.Start();
+            }
         }
     }
 }

@@ -35,7 +35,8 @@ namespace CSTools.RailTables.Cants
                 return;
             }
 
-            // The progress window is closed again just before the finished text is shown.
+            // The progress window is closed again just before the finished text is shown, or when
+            // building the rows fails.
             Common.Working working = new Common.Working();
             working.Show();
 
@@ -85,84 +86,90 @@ namespace CSTools.RailTables.Cants
             sb.AppendLine();
             sb.AppendLine(head2);
 
-            int node = 0;
-            foreach (AlignmentNode alignmentNode in cantMaster.alignmentNodes)
+            try
             {
-                // One row per node normally; at a singular node two rows, the first sampled Ante
-                // and the second Post.
-                int middle_count = 1;
-                var approachToSingularity = CantMaster.ApproachToSingularity.Medias;
-                AlignmentHelper.Singularity singularity = AlignmentHelper.GetPointSingularityAtDistance(alignment, alignmentNode.Station);
-                if (singularity == AlignmentHelper.Singularity.Yes)
+                int node = 0;
+                foreach (AlignmentNode alignmentNode in cantMaster.alignmentNodes)
                 {
-                    middle_count = 2;
-                    approachToSingularity = CantMaster.ApproachToSingularity.Ante;
-                }
-
-                for (int approach = 0; approach < middle_count; approach++)
-                {
-                    if (approach == 1)
-                        approachToSingularity = CantMaster.ApproachToSingularity.Post;
-
-                    CantPoint cantPoint;
-
-                    // Scheme 0 supplies the station, point type, radius and applied cant shared by
-                    // the whole row; this call throws if no cant of scheme 0 covers the station.
-                    cantPoint = cantMaster.GetCantPointAtStation(0, alignmentNode.Station, approachToSingularity);
-                    string stationing_String = ($"{GG.CvD2S(cantPoint.Station, 3)} m");
-                    // The Post row of a singular node leaves the station blank so the pair reads
-                    // as one node.
-                    if (approach == 1)
-                        stationing_String = "";
-
-
-                    string pointType_String = cantPoint.PointType ?? "";
-
-
-                    double distanceToPredecessor_Double = 0.0;
-                    double applied_cant = cantPoint.Proj_cant;
-                    // node is counted in step with the foreach, so alignmentNodes[node] is the
-                    // current node; the first node gets distance 0.
-                    if (node > 0)
-                        distanceToPredecessor_Double = cantMaster.alignmentNodes[node].Station - cantMaster.alignmentNodes[node - 1].Station;
-
-                    string distanceToPredecessor_String = (GG.CvD2S(distanceToPredecessor_Double, 3) ?? "");
-
-                    // Radius is |1/curvature|, so a curvature of -0.002 prints 500 m; curvature is
-                    // sampled with the approach offset, so Ante and Post rows can show different
-                    // radii.
-                    string radius_String = cantPoint.Curvature == 0 ? "∞" : $"{GG.CvD2S_(Math.Abs(1 / cantPoint.Curvature), 3)} m";
-
-                    sb.Append(String.Format("{0,-15}{1,-15}{2,-15}{3,-15}{4,-15}{5,-15}", stationing_String, pointType_String, singularity, approachToSingularity, distanceToPredecessor_String, radius_String));
-
-                    for (int sc = 0; sc < cantMaster.speedSchemes.Count; sc++)
+                    // One row per node normally; at a singular node two rows, the first sampled Ante
+                    // and the second Post.
+                    int middle_count = 1;
+                    var approachToSingularity = CantMaster.ApproachToSingularity.Medias;
+                    AlignmentHelper.Singularity singularity = AlignmentHelper.GetPointSingularityAtDistance(alignment, alignmentNode.Station);
+                    if (singularity == AlignmentHelper.Singularity.Yes)
                     {
-
-                        // Recomputed per scheme because speed, and with it equilibrium cant,
-                        // depend on the scheme, while applied cant stays the scheme 0 value.
-                        cantPoint = cantMaster.GetCantPointAtStation(sc, alignmentNode.Station, approachToSingularity);
-                        string applied = GG.CvD2S(applied_cant, 0) + " mm";
-                        string proj_speed_String = GG.CvD2S_(cantPoint.Speed, 1) + " km/h";
-                        string equi_cant_String = GG.CvD2S(cantPoint.Equi_cant, 0) + " mm";
-
-                        var defi_cant = cantPoint.Equi_cant - applied_cant;
-                        string defi_cant_String = $"I={GG.CvD2S(defi_cant, 0)} mm";
-                        if (defi_cant < 0)
-                            defi_cant_String = $"E={GG.CvD2S(-defi_cant, 0)} mm";
-
-                        // The ApplCant value is printed once, before the first scheme's columns,
-                        // matching the header.
-                        if (sc == 0)
-                            sb.Append(String.Format("{0,-15}{1,-15}{2,-15}{3,-15}", applied, proj_speed_String, equi_cant_String, defi_cant_String));
-                        else
-                            sb.Append(String.Format("{0,-15}{1,-15}{2,-15}", proj_speed_String, equi_cant_String, defi_cant_String));
+                        middle_count = 2;
+                        approachToSingularity = CantMaster.ApproachToSingularity.Ante;
                     }
 
-                    sb.AppendLine();
+                    for (int approach = 0; approach < middle_count; approach++)
+                    {
+                        if (approach == 1)
+                            approachToSingularity = CantMaster.ApproachToSingularity.Post;
+
+                        CantPoint cantPoint;
+
+                        // Scheme 0 supplies the station, point type, radius and applied cant shared by
+                        // the whole row; this call throws if no cant of scheme 0 covers the station.
+                        cantPoint = cantMaster.GetCantPointAtStation(0, alignmentNode.Station, approachToSingularity);
+                        string stationing_String = ($"{GG.CvD2S(cantPoint.Station, 3)} m");
+                        // The Post row of a singular node leaves the station blank so the pair reads
+                        // as one node.
+                        if (approach == 1)
+                            stationing_String = "";
+
+
+                        string pointType_String = cantPoint.PointType ?? "";
+
+
+                        double distanceToPredecessor_Double = 0.0;
+                        double applied_cant = cantPoint.Proj_cant;
+                        // node is counted in step with the foreach, so alignmentNodes[node] is the
+                        // current node; the first node gets distance 0.
+                        if (node > 0)
+                            distanceToPredecessor_Double = cantMaster.alignmentNodes[node].Station - cantMaster.alignmentNodes[node - 1].Station;
+
+                        string distanceToPredecessor_String = (GG.CvD2S(distanceToPredecessor_Double, 3) ?? "");
+
+                        // Radius is |1/curvature|, so a curvature of -0.002 prints 500 m; curvature is
+                        // sampled with the approach offset, so Ante and Post rows can show different
+                        // radii.
+                        string radius_String = cantPoint.Curvature == 0 ? "∞" : $"{GG.CvD2S_(Math.Abs(1 / cantPoint.Curvature), 3)} m";
+
+                        sb.Append(String.Format("{0,-15}{1,-15}{2,-15}{3,-15}{4,-15}{5,-15}", stationing_String, pointType_String, singularity, approachToSingularity, distanceToPredecessor_String, radius_String));
+
+                        for (int sc = 0; sc < cantMaster.speedSchemes.Count; sc++)
+                        {
+
+                            // Recomputed per scheme because speed, and with it equilibrium cant,
+                            // depend on the scheme, while applied cant stays the scheme 0 value.
+                            cantPoint = cantMaster.GetCantPointAtStation(sc, alignmentNode.Station, approachToSingularity);
+                            string applied = GG.CvD2S(applied_cant, 0) + " mm";
+                            string proj_speed_String = GG.CvD2S_(cantPoint.Speed, 1) + " km/h";
+                            string equi_cant_String = GG.CvD2S(cantPoint.Equi_cant, 0) + " mm";
+
+                            var defi_cant = cantPoint.Equi_cant - applied_cant;
+                            string defi_cant_String = $"I={GG.CvD2S(defi_cant, 0)} mm";
+                            if (defi_cant < 0)
+                                defi_cant_String = $"E={GG.CvD2S(-defi_cant, 0)} mm";
+
+                            // The ApplCant value is printed once, before the first scheme's columns,
+                            // matching the header.
+                            if (sc == 0)
+                                sb.Append(String.Format("{0,-15}{1,-15}{2,-15}{3,-15}", applied, proj_speed_String, equi_cant_String, defi_cant_String));
+                            else
+                                sb.Append(String.Format("{0,-15}{1,-15}{2,-15}", proj_speed_String, equi_cant_String, defi_cant_String));
+                        }
+
+                        sb.AppendLine();
+                    }
+                    node++;
                 }
-                node++;
             }
-            working.Close();
+            finally
+            {
+                working.Close();
+            }
 
             GG.NotepadInfo(sb.ToString());
         }

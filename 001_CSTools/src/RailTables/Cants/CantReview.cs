@@ -229,8 +229,8 @@ namespace CSTools.RailTables.Cants
                     if (myCSP[i] != null && myCSP[i].csp != null)
                     {
                         // Cant in metres is shown in whole millimetres, rounded up: 0.1005 gives
-                        // 101 mm.
-                        value = $"{Math.Ceiling(myCSP[i].csp.Cant * 1000)} mm";
+                        // 101 mm; the product is first rounded to 0.001 mm against binary noise.
+                        value = $"{Math.Ceiling(Math.Round(myCSP[i].csp.Cant * 1000, 3))} mm";
                         failure_suma++;
                     }
                     row_string += String.Format("{0,15}", $"{value}");
