@@ -20,7 +20,7 @@ namespace CSTools.RailTables
 			stringBuilder.AppendLine("           P A R A M E T R E   E L E M E N T O V   T A B U L I E K");
 			stringBuilder.AppendLine($"                      *** {DateTime.Now} *** JalriMex ***");
 			stringBuilder.AppendLine("==========================================================================================");
-			stringBuilder.AppendLine("Geometria: " + ((NamedModelEntity)alignment).Name);
+			stringBuilder.AppendLine("Geometria: " + alignment.Name);
 			stringBuilder.AppendLine(DNA.Legenda());
 			stringBuilder.AppendLine("DNA celej geometrie: " + railAliTables.dna);
 			stringBuilder.AppendLine($"DNA má {railAliTables.dna.Length} elementov (indexy 0-{railAliTables.dna.Length - 1})");

@@ -10,34 +10,34 @@ namespace CSTools.RailTables
 	{
 		public static List<string> GetRows(Table table)
 		{
-			List<string> list = new List<string>();
-			CircularArc circularArc = (CircularArc)(object)table.meelements[0].element;
-			Spiral spiral = (Spiral)(object)table.meelements[1].element;
+			List<string> rows = new List<string>();
+			CircularArc circularArc = (CircularArc)table.meelements[0].element;
+			Spiral spiral = (Spiral)table.meelements[1].element;
 			List<CantStationPoint> cantStationPoints = table.alinodes[1].cantStationPoints;
 			double radius = circularArc.Radius;
-			list.Add("R=" + GG.CvD2S(radius, 3) + "m");
+			rows.Add("R=" + GG.CvD2S(radius, 3) + "m");
 			if (cantStationPoints.Count == 0)
 			{
 				MessageBox.Show($"Pre oblúk {table.GetDna()} v staničení {table.alinodes[0].stationing}m nie sú definované prevýšenia", "Rail Tables", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-				return list;
+				return rows;
 			}
-			double num = cantStationPoints[0].DesignSpeed * 3.6;
-			string text = GG.CvD2S(num, 0);
-			double num2 = cantStationPoints[0].Cant * 1000.0;
-			string text2 = GG.CvD2S(num2, 1);
-			double num3 = cantStationPoints[0].CantDeficiency * 1000.0;
-			string text3 = GG.CvD2S(num3, 0);
-			double num4 = num2 - GG.Pt(radius, num);
-			string text4 = GG.CvD2S(num4, 0);
-			string text5 = GG.CvD2S(GG.CvRad2Grad(circularArc.SweepAngle + spiral.SweepAngle), 6);
-			string text6 = GG.CvD2S(((LinearElement)circularArc).Length, 3);
-			string text7 = GG.CvD2S(((LinearElement)circularArc).Length + ((LinearElement)spiral).Length, 3);
-			list.Add("V=" + text + "km/h; p=" + text2 + "mm;  I=" + text3 + "mm; alfa=" + text5 + "g; do=" + text6 + "m; Do=" + text7 + "m");
-			string text8 = GG.CvD2S(((LinearElement)spiral).Length * 1000.0 / (num2 * num), 2);
-			string text9 = GG.StringMedzilahla(spiral) + "klotoida";
-			string item = "n=" + text8 + "; lp=" + GG.CvD2S_(spiral.LongChord, 3) + "m; lo=" + GG.CvD2S_(((LinearElement)spiral).Length, 3) + "m; " + text9;
-			list.Add(item);
-			return list;
+			double Vkmh = cantStationPoints[0].DesignSpeed * 3.6;
+			string strV = GG.CvD2S(Vkmh, 0);
+			double p = cantStationPoints[0].Cant * 1000.0;
+			string strp = GG.CvD2S(p, 1);
+			double Ideff = cantStationPoints[0].CantDeficiency * 1000.0;
+			string strIdef = GG.CvD2S(Ideff, 0);
+			double I = p - GG.Pt(radius, Vkmh);
+			string strI = GG.CvD2S(I, 0);
+			string strAlfa = GG.CvD2S(GG.CvRad2Grad(circularArc.SweepAngle + spiral.SweepAngle), 6);
+			string strDo = GG.CvD2S(circularArc.Length, 3);
+			string strDoo = GG.CvD2S(circularArc.Length + spiral.Length, 3);
+			rows.Add("V=" + strV + "km/h; p=" + strp + "mm;  I=" + strIdef + "mm; alfa=" + strAlfa + "g; do=" + strDo + "m; Do=" + strDoo + "m");
+			string strn = GG.CvD2S(spiral.Length * 1000.0 / (p * Vkmh), 2);
+			string nm = GG.StringMedzilahla(spiral) + "klotoida";
+			string str1 = "n=" + strn + "; lp=" + GG.CvD2S_(spiral.LongChord, 3) + "m; lo=" + GG.CvD2S_(spiral.Length, 3) + "m; " + nm;
+			rows.Add(str1);
+			return rows;
 		}
 
 		public static void Draw(Table table)

@@ -22,30 +22,30 @@ namespace CSTools.RailTables
 			stringBuilder.AppendLine("           V Ý P I S   P R E V Ý Š E N Í");
 			stringBuilder.AppendLine($"     *** {DateTime.Now} *** JalriMex ***");
 			stringBuilder.AppendLine("==========================================================================================");
-			stringBuilder.AppendLine("Geometria: " + ((NamedModelEntity)alignment).Name);
-			List<CantStationPoint> list = new List<CantStationPoint>();
+			stringBuilder.AppendLine("Geometria: " + alignment.Name);
+			List<CantStationPoint> cantStationPoints = new List<CantStationPoint>();
 			foreach (Cant cant in alignment.Cants)
 			{
 				foreach (CantStationPoint cantStationPoint in cant.CantStationPoints)
 				{
-					list.Add(cantStationPoint);
+					cantStationPoints.Add(cantStationPoint);
 				}
 			}
-			List<CantStationPoint> list2 = list.OrderBy((CantStationPoint s) => s.Station).ThenBy((CantStationPoint s) => s.DesignSpeed).ToList();
-			double num = -1.0;
-			foreach (CantStationPoint item in list2)
+			List<CantStationPoint> sortedPoints = cantStationPoints.OrderBy(s => s.Station).ThenBy(s => s.DesignSpeed).ToList();
+			double lastStation = -1.0;
+			foreach (CantStationPoint point in sortedPoints)
 			{
-				if (Thresholds.IsLengthDifference(num, item.Station))
+				if (Thresholds.IsLengthDifference(lastStation, point.Station))
 				{
-					num = item.Station;
+					lastStation = point.Station;
 					stringBuilder.AppendLine("");
 				}
-				string text = "Station=" + GG.CvD2S_(item.Station, 3) + " m";
-				string text2 = $"DesignSpeed={item.DesignSpeed * 3.6} km/h";
-				string text3 = "Cant=" + GG.CvD2S_(item.Cant * 1000.0, 1) + " mm";
-				string text4 = "EquilibriumCant=" + GG.CvD2S_(item.EquilibriumCant * 1000.0, 1) + " mm";
-				string text5 = "CantDeficiency=" + GG.CvD2S_(item.CantDeficiency * 1000.0, 1) + " mm";
-				stringBuilder.AppendLine($"{text,-25}{text2,-25}{text3,-18}{text4,-25}{text5,-27}");
+				string station = "Station=" + GG.CvD2S_(point.Station, 3) + " m";
+				string speed = $"DesignSpeed={point.DesignSpeed * 3.6} km/h";
+				string appliedCant = "Cant=" + GG.CvD2S_(point.Cant * 1000.0, 1) + " mm";
+				string equilibriumCant = "EquilibriumCant=" + GG.CvD2S_(point.EquilibriumCant * 1000.0, 1) + " mm";
+				string cantDeficiency = "CantDeficiency=" + GG.CvD2S_(point.CantDeficiency * 1000.0, 1) + " mm";
+				stringBuilder.AppendLine($"{station,-25}{speed,-25}{appliedCant,-18}{equilibriumCant,-25}{cantDeficiency,-27}");
 			}
 			GG.NotepadInfo(stringBuilder.ToString());
 		}

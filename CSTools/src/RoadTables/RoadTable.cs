@@ -111,9 +111,9 @@ namespace CSTools.RoadTables
 				}
 			}
 			DgnLibIterator dgnLibIterator = new DgnLibIterator(DgnLibSelector.ElementStyles);
-			foreach (DgnFile item in dgnLibIterator)
+			foreach (DgnFile dgnLib in dgnLibIterator)
 			{
-				styles = item.GetTextStyles();
+				styles = dgnLib.GetTextStyles();
 				foreach (DgnTextStyle tstyle in styles)
 				{
 					if (tstyle.Name == Cfgvars.Instance.Cst_rdtab_textstyle)
@@ -149,25 +149,25 @@ namespace CSTools.RoadTables
 
 		private void DrawTableLines()
 		{
-			List<DSegment3d> list = new List<DSegment3d>();
-			list.Add(PreciseLine(-8.0, 0.0, 8.0, 0.0));
-			list.Add(PreciseLine(-8.0, 0.0, -8.0, -7.0));
-			list.Add(PreciseLine(8.0, 0.0, 8.0, -7.0));
-			list.Add(PreciseLine(-15.0, -7.0, 15.0, -7.0));
+			List<DSegment3d> segments = new List<DSegment3d>();
+			segments.Add(PreciseLine(-8.0, 0.0, 8.0, 0.0));
+			segments.Add(PreciseLine(-8.0, 0.0, -8.0, -rowHight));
+			segments.Add(PreciseLine(8.0, 0.0, 8.0, -rowHight));
+			segments.Add(PreciseLine(-15.0, -rowHight, 15.0, -rowHight));
 			for (int i = 0; i < turn.linearElements.Count; i++)
 			{
 				LinearElement linearElement = turn.linearElements[i];
-				double ax = -15.0;
-				double bx = 0.0;
-				double bx2 = 15.0;
-				double ay = -7.0 - 7.0 * (double)i;
-				double by = -14.0 - 7.0 * (double)i;
-				list.Add(PreciseLine(ax, ay, ax, by));
-				list.Add(PreciseLine(ax, by, bx2, by));
-				list.Add(PreciseLine(bx2, ay, bx2, by));
+				double leftX = -15.0;
+				double middA = 0.0;
+				double middP = 15.0;
+				double y0 = -rowHight - rowHight * i;
+				double y1 = -14.0 - rowHight * i;
+				segments.Add(PreciseLine(leftX, y0, leftX, y1));
+				segments.Add(PreciseLine(leftX, y1, middP, y1));
+				segments.Add(PreciseLine(middP, y0, middP, y1));
 				if (linearElement is Spiral)
 				{
-					list.Add(PreciseLine(bx, ay, bx, by));
+					segments.Add(PreciseLine(middA, y0, middA, y1));
 				}
 			}
 			LineElement lineElement = new LineElement(model, null, new DSegment3d(new DPoint3d(), new DPoint3d()));
@@ -178,15 +178,15 @@ namespace CSTools.RoadTables
 			elementPropertiesSetter.SetColor(Cfgvars.Instance.Cst_rdtab_color);
 			elementPropertiesSetter.SetLevel(levelId);
 			elementPropertiesSetter.Apply(lineElement);
-			foreach (DSegment3d item in list)
+			foreach (DSegment3d segment in segments)
 			{
-				LineElement obj = new LineElement(model, lineElement, item);
-				((Element)obj).ApplyTransform(transformInfo);
-				((Element)obj).AddToModel();
+				LineElement line = new LineElement(model, lineElement, segment);
+				line.ApplyTransform(transformInfo);
+				line.AddToModel();
 				if (Cfgvars.Instance.Cst_rdtab_ngroups)
 				{
-					NamedGroups.AddToNamedGroup(obj, turn.AlignmentName, "RoadTables");
-					NamedGroups.AddToNamedGroup(obj, turn.TableName, "RoadTable");
+					NamedGroups.AddToNamedGroup(line, turn.AlignmentName, "RoadTables");
+					NamedGroups.AddToNamedGroup(line, turn.TableName, "RoadTable");
 				}
 			}
 		}
@@ -212,14 +212,14 @@ namespace CSTools.RoadTables
 			for (int i = 0; i < turn.linearElements.Count; i++)
 			{
 				LinearElement linearElement = turn.linearElements[i];
-				double x = -7.5;
-				double x2 = 7.5;
-				double y = -7.0 * (1.5 + (double)i);
+				double po1 = -7.5;
+				double po2 = 7.5;
+				double y = -rowHight * (1.5 + i);
 				if (linearElement is Spiral)
 				{
 					Spiral spiral = (Spiral)linearElement;
-					SetText(x, y, "A=" + ConvertDoubleToString(spiral.Constant));
-					SetText(x2, y, "L=" + ConvertDoubleToString(spiral.Length));
+					SetText(po1, y, "A=" + ConvertDoubleToString(spiral.Constant));
+					SetText(po2, y, "L=" + ConvertDoubleToString(spiral.Length));
 				}
 				else if (linearElement is CircularArc)
 				{
@@ -242,8 +242,8 @@ namespace CSTools.RoadTables
 			textBlock.AppendText(text);
 			TextHandlerBase textHandlerBase = TextHandlerBase.CreateElement(thb_patern, textBlock);
 			pSetter.Apply(textHandlerBase);
-			((Element)textHandlerBase).ApplyTransform(transformInfo);
-			((Element)textHandlerBase).AddToModel();
+			textHandlerBase.ApplyTransform(transformInfo);
+			textHandlerBase.AddToModel();
 			if (Cfgvars.Instance.Cst_rdtab_ngroups)
 			{
 				NamedGroups.AddToNamedGroup(textHandlerBase, turn.AlignmentName, "RoadTables");

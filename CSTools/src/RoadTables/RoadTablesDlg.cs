@@ -12,7 +12,7 @@ namespace CSTools.RoadTables
 			Content = content;
 			Title = "RoadTables";
 
-			((DockableWindow)(object)this).Attach(cSTools, "dockCSToolsRoadTabsWindow", new Size((int)content.MinWidth, (int)content.MinHeight));
+			Attach(cSTools, "dockCSToolsRoadTabsWindow", new Size((int)content.MinWidth, (int)content.MinHeight));
 		}
 	}
 }

@@ -11,23 +11,23 @@ namespace CSTools.RoadTables
 			List<Alignment> alignments = AlignmentHelper.GetAlignments();
 			if (AlignmentHelper.AlignmentsQuestion(alignments))
 			{
-				foreach (Alignment item in alignments)
+				foreach (Alignment alignment in alignments)
 				{
-					DrawRoadTablesForAlignment(item);
+					DrawRoadTablesForAlignment(alignment);
 				}
 			}
 		}
 
 		public static void DrawRoadTablesForAlignment(Alignment alignment)
 		{
-			List<Turn> list = TurnsCreator.CreateRailTurns(alignment);
-			if (list == null)
+			List<Turn> turns = TurnsCreator.CreateRailTurns(alignment);
+			if (turns == null)
 			{
 				return;
 			}
-			foreach (Turn item in list)
+			foreach (Turn turn in turns)
 			{
-				RoadTable roadTable = new RoadTable(item);
+				RoadTable roadTable = new RoadTable(turn);
 				roadTable.DrawRoadTable();
 			}
 		}
