@@ -58,14 +58,14 @@ namespace CSTools.RailTables {
             if (speedSchemes.Count == 0)
                 CSToolib.Logger.Instance.Write(false, "Create table: can't create '" + table.tableName + "' - no SpeedScheme defined");
 
-            var MEl0 = (Bentley.CifNET.LinearGeometry.CircularArc)(table.meelements[0].element);
-            var MEl1 = (Bentley.CifNET.LinearGeometry.Spiral)(table.meelements[1].element);
+            var arc = (Bentley.CifNET.LinearGeometry.CircularArc)(table.meelements[0].element);
+            var sp1 = (Bentley.CifNET.LinearGeometry.Spiral)(table.meelements[1].element);
             station = table.meelements[1].station;
             // The ?? keeps each text field non-null if the call returns null, so later
             // concatenation never sees null.
-            R = MEl0.Radius; R_ = GG.CvD2S_(R, 3)??"";
-            Li = MEl0.Length; Li_ = GG.CvD2S_(Li, 3)??"";
-            Lp1 = MEl1.Length; Lp1_ = GG.CvD2S_(Lp1, 3) ?? "";
+            R = arc.Radius; R_ = GG.CvD2S_(R, 3)??"";
+            Li = arc.Length; Li_ = GG.CvD2S_(Li, 3)??"";
+            Lp1 = sp1.Length; Lp1_ = GG.CvD2S_(Lp1, 3) ?? "";
             // Shift from transition length and radius via OdsadenieKrOblukaKubickejParaboly. m_
             // holds the finished label piece, which GetEscText blanks when Typ is 0.
             m1 = AlignmentHelper.OdsadenieKrOblukaKubickejParaboly(Lp1, R);
@@ -73,7 +73,7 @@ namespace CSTools.RailTables {
             // Both sweep angles in radians are summed and converted to gon (200 gon = π rad), made
             // positive so left and right curves read alike. For example, 0.3 + 0.2 rad gives 0.5 ×
             // 200 / π ≈ 31.830989 g.
-            alpha_g = Math.Abs((MEl1.SweepAngle + MEl0.SweepAngle) * 200 / Math.PI);
+            alpha_g = Math.Abs((sp1.SweepAngle + arc.SweepAngle) * 200 / Math.PI);
             alpha_g_ = "; α=" + GG.CvD2S(alpha_g, 6) + "g";
 
             if (table.VerticalThings) {
@@ -87,19 +87,18 @@ namespace CSTools.RailTables {
 
                 // Projected cant Dpr and the Defi_cant value Ipr are read at the label station,
                 // always with 0 as the first argument.
-                var for_ = table.cantMaster.GetCantPointAtStation(0, station);
-                Dpr = for_.Proj_cant;
-                Ipr = for_.Defi_cant;
+                var cPoint = table.cantMaster.GetCantPointAtStation(0, station);
+                Dpr = cPoint.Proj_cant;
+                Ipr = cPoint.Defi_cant;
                 // Projected cant at the far end of the spiral, the reference against which the
                 // cant change D is measured.
-                var min_ = table.cantMaster.GetCantPointAtStation(0, table.meelements[1].station + MEl1.Length);
-                var minus = min_.Proj_cant;
+                var predPoc1 = table.cantMaster.GetCantPointAtStation(0, table.meelements[1].station + sp1.Length).Proj_cant;
                 // medzi1 is ",m" only when the reference cant is positive, otherwise empty.
-                medzi1 = minus > 0.0 ? ",m" : "";
-                var D = Math.Abs(Dpr - minus);
+                medzi1 = predPoc1 > 0.0 ? ",m" : "";
+                var D = Math.Abs(Dpr - predPoc1);
                 // tend1 records the direction: "/ " when the cant rises from the reference to Dpr,
                 // "\\ " when it falls or stays equal.
-                tend1 = Dpr - minus > 0.0 ? "/ " : "\\ ";
+                tend1 = Dpr - predPoc1 > 0.0 ? "/ " : "\\ ";
                 // Gradient: transition length in metres times 1000 over the cant change D, which
                 // the label shows in mm, so both terms are in mm. For example, Lp1 = 60 m and D =
                 // 120 mm give n1 = 60000 / 120 = 500.
@@ -149,23 +148,23 @@ namespace CSTools.RailTables {
 
                     if (table.VerticalThings) {
                         i = 0;
-                        // Cant-difference row. pp advances in step with the scheme order, so the
+                        // Cant-difference row. index advances in step with the scheme order, so the
                         // n-th scheme is paired with the cant point requested with index n,
                         // whereas Essential always uses 0.
-                        var pp = 0; foreach (var speedScheme in speedSchemes.items) {
+                        var index = 0; foreach (var speedScheme in speedSchemes.items) {
                             if (i++ > 0) escText += "; ";
-                            var ff = table.cantMaster.GetCantPointAtStation(pp, station);
-                            var Erov = ff.Equi_cant;
+                            var cP = table.cantMaster.GetCantPointAtStation(index, station);
+                            var Erov = cP.Equi_cant;
                             // Equilibrium cant minus projected cant. For example, 142.3 − 100 =
                             // 42.3 is rounded up and written as I=43mm.
                             var Dpot = Erov - Dpr;
 
-                            var x = "I";
+                            var zn = "I";
                             // A negative difference is made positive and labelled E instead. For
                             // example, 80 − 100 gives E=20mm.
-                            if (Dpot < 0) { Dpot *= -1; x = "E"; }
-                            escText += CSToolib.Texting.I23N2(x, speedScheme.NameIndex ?? "", string.Format("={0}mm", Math.Ceiling(Dpot)));
-                            pp++;
+                            if (Dpot < 0) { Dpot *= -1; zn = "E"; }
+                            escText += CSToolib.Texting.I23N2(zn, speedScheme.NameIndex ?? "", string.Format("={0}mm", Math.Ceiling(Dpot)));
+                            index++;
                         }
                         escText += "^Br";
                     }
@@ -266,14 +265,14 @@ namespace CSTools.RailTables {
             if (speedSchemes.Count == 0)
                 CSToolib.Logger.Instance.Write(false, "Create table: can't create '" + table.tableName + "' - no SpeedScheme defined");
 
-            var MEl0 = (Bentley.CifNET.LinearGeometry.CircularArc)(table.meelements[0].element);
-            var MEl1 = (Bentley.CifNET.LinearGeometry.Spiral)(table.meelements[1].element);
+            var arc = (Bentley.CifNET.LinearGeometry.CircularArc)(table.meelements[0].element);
+            var sp1 = (Bentley.CifNET.LinearGeometry.Spiral)(table.meelements[1].element);
             // Label station here is that of meelements[0], the arc, so speeds and cant are sampled
             // there; the cant reference is the far end of the spiral.
             station = table.meelements[0].station;
-            R = MEl0.Radius; R_ = GG.CvD2S_(R, 3)??"";
-            Li = MEl0.Length; Li_ = GG.CvD2S_(Li, 3)??"";
-            Lk1 = MEl1.Length; Lk1_ = GG.CvD2S_(Lk1, 3) ?? "";
+            R = arc.Radius; R_ = GG.CvD2S_(R, 3)??"";
+            Li = arc.Length; Li_ = GG.CvD2S_(Li, 3)??"";
+            Lk1 = sp1.Length; Lk1_ = GG.CvD2S_(Lk1, 3) ?? "";
             // Shift from the clothoid length and the arc radius. m_ carries no parabola note in
             // this class.
             m1 = AlignmentHelper.OdsadenieKrOblukaKlotoidy(Lk1, R);
@@ -281,7 +280,7 @@ namespace CSTools.RailTables {
             // Shift piece with subscript 1, built from the same m1 value as m_.
             m1_ = CSToolib.Texting.N2("; ") + CSToolib.Texting.I23N2("m", "1", "=" + GG.CvD2S(m1, 3) + "m");
             // Total angle in gon from both sweep angles, as in the other builders.
-            alpha_g = Math.Abs((MEl1.SweepAngle + MEl0.SweepAngle) * 200 / Math.PI);
+            alpha_g = Math.Abs((sp1.SweepAngle + arc.SweepAngle) * 200 / Math.PI);
             alpha_g_ = "; α=" + GG.CvD2S(alpha_g, 6) + "g";
 
             if (table.VerticalThings) {
@@ -291,14 +290,13 @@ namespace CSTools.RailTables {
                     return false;
                 }
 
-                var for_ = table.cantMaster.GetCantPointAtStation(0, station);
-                Dpr = for_.Proj_cant;
-                Ipr = for_.Defi_cant;
-                var min_ = table.cantMaster.GetCantPointAtStation(0, table.meelements[1].station + MEl1.Length);
-                var minus = min_.Proj_cant;
-                medzi1 = minus > 0.0 ? ",m" : "";
-                var D = Math.Abs(Dpr - minus);
-                tend1 = Dpr - minus > 0.0 ? "/ " : "\\ ";
+                var cPoint = table.cantMaster.GetCantPointAtStation(0, station);
+                Dpr = cPoint.Proj_cant;
+                Ipr = cPoint.Defi_cant;
+                var predPoc1 = table.cantMaster.GetCantPointAtStation(0, table.meelements[1].station + sp1.Length).Proj_cant;
+                medzi1 = predPoc1 > 0.0 ? ",m" : "";
+                var D = Math.Abs(Dpr - predPoc1);
+                tend1 = Dpr - predPoc1 > 0.0 ? "/ " : "\\ ";
                 // Gradient from the clothoid length over the absolute cant change, both in mm.
                 n1 = Lk1 * 1000.0 / D; n1_ = GG.CvD2S_(n1, 1)??"";
                 nI1 = Lk1 * 1000.0 / Ipr;
@@ -330,18 +328,18 @@ namespace CSTools.RailTables {
 
                     if (table.VerticalThings) {
                         i = 0;
-                        var pp = 0; foreach (var speedScheme in speedSchemes.items) {
+                        var index = 0; foreach (var speedScheme in speedSchemes.items) {
                             if (i++ > 0) escText += "; ";
                             // Cant point requested with the scheme's position in the list as
                             // index.
-                            var ff = table.cantMaster.GetCantPointAtStation(pp, station);
-                            var Erov = ff.Equi_cant;
+                            var cP = table.cantMaster.GetCantPointAtStation(index, station);
+                            var Erov = cP.Equi_cant;
                             var Dpot = Erov - Dpr;
 
-                            var x = "I";
-                            if (Dpot < 0) { Dpot *= -1; x = "E"; }
-                            escText += CSToolib.Texting.I23N2(x, speedScheme.NameIndex ?? "", string.Format("={0}mm", Math.Ceiling(Dpot)));
-                            pp++;
+                            var zn = "I";
+                            if (Dpot < 0) { Dpot *= -1; zn = "E"; }
+                            escText += CSToolib.Texting.I23N2(zn, speedScheme.NameIndex ?? "", string.Format("={0}mm", Math.Ceiling(Dpot)));
+                            index++;
                         }
                         escText += "^Br";
                     }
@@ -431,18 +429,18 @@ namespace CSTools.RailTables {
                 CSToolib.Logger.Instance.Write(false, "Create table: can't create '" + table.tableName + "' - no SpeedScheme defined");
 
             // Casts throw unless meelements[1] is a circular arc and meelements[0] a spiral.
-            var MEl0 = (Bentley.CifNET.LinearGeometry.CircularArc)(table.meelements[1].element);
-            var MEl1 = (Bentley.CifNET.LinearGeometry.Spiral)(table.meelements[0].element);
+            var arc = (Bentley.CifNET.LinearGeometry.CircularArc)(table.meelements[1].element);
+            var sp1 = (Bentley.CifNET.LinearGeometry.Spiral)(table.meelements[0].element);
             // Label station is that of the arc, while the cant reference below is read at the
             // spiral's station. D is therefore the change between those two stations.
             station = table.meelements[1].station;
-            R = MEl0.Radius; R_ = GG.CvD2S_(R, 3)??"";
-            Li = MEl0.Length; Li_ = GG.CvD2S_(Li, 3)??"";
-            Lp1 = MEl1.Length; Lp1_ = GG.CvD2S_(Lp1, 3) ?? "";
+            R = arc.Radius; R_ = GG.CvD2S_(R, 3)??"";
+            Li = arc.Length; Li_ = GG.CvD2S_(Li, 3)??"";
+            Lp1 = sp1.Length; Lp1_ = GG.CvD2S_(Lp1, 3) ?? "";
             m1 = AlignmentHelper.OdsadenieKrOblukaKubickejParaboly(Lp1, R);
             // Here the shift label includes the kubická parabola note.
             m_ = CSToolib.Texting.N2("; ") + CSToolib.Texting.I2N2("m", "=" + GG.CvD2S(m1, 3) + "m; kubická parabola");
-            alpha_g = Math.Abs((MEl1.SweepAngle + MEl0.SweepAngle) * 200 / Math.PI);
+            alpha_g = Math.Abs((sp1.SweepAngle + arc.SweepAngle) * 200 / Math.PI);
             alpha_g_ = "; α=" + GG.CvD2S(alpha_g, 6) + "g";
 
             if (table.VerticalThings) {
@@ -452,14 +450,13 @@ namespace CSTools.RailTables {
                     return false;
                 }
 
-                var for_ = table.cantMaster.GetCantPointAtStation(0, station);
-                Dpr = for_.Proj_cant;
-                Ipr = for_.Defi_cant;
-                var min_ = table.cantMaster.GetCantPointAtStation(0, table.meelements[0].station);
-                var minus = min_.Proj_cant;
-                medzi1 = minus > 0.0 ? ",m" : "";
-                var D = Math.Abs(Dpr - minus);
-                tend1 = Dpr - minus > 0.0 ? "/ " : "\\ ";
+                var cPoint = table.cantMaster.GetCantPointAtStation(0, station);
+                Dpr = cPoint.Proj_cant;
+                Ipr = cPoint.Defi_cant;
+                var predPoc1 = table.cantMaster.GetCantPointAtStation(0, table.meelements[0].station).Proj_cant;
+                medzi1 = predPoc1 > 0.0 ? ",m" : "";
+                var D = Math.Abs(Dpr - predPoc1);
+                tend1 = Dpr - predPoc1 > 0.0 ? "/ " : "\\ ";
                 // For example, Lp1 = 50 m and D = 100 mm give n1 = 500.
                 n1 = Lp1 * 1000.0 / D; n1_ = GG.CvD2S_(n1, 1)??""; 
                 nI1 = Lp1 * 1000.0 / Ipr; 
@@ -492,17 +489,17 @@ namespace CSTools.RailTables {
 
                     if (table.VerticalThings) {
                         i = 0;
-                        // pp picks the cant point for each scheme in list order.
-                        var pp = 0; foreach (var speedScheme in speedSchemes.items) {
+                        // index picks the cant point for each scheme in list order.
+                        var index = 0; foreach (var speedScheme in speedSchemes.items) {
                             if (i++ > 0) escText += "; ";
-                            var ff = table.cantMaster.GetCantPointAtStation(pp, station);
-                            var Erov = ff.Equi_cant;
+                            var cP = table.cantMaster.GetCantPointAtStation(index, station);
+                            var Erov = cP.Equi_cant;
                             var Dpot = Erov - Dpr;
 
-                            var x = "I";
-                            if (Dpot < 0) { Dpot *= -1; x = "E"; }
-                            escText += CSToolib.Texting.I23N2(x, speedScheme.NameIndex??"", string.Format("={0}mm", Math.Ceiling(Dpot)));
-                            pp++;
+                            var zn = "I";
+                            if (Dpot < 0) { Dpot *= -1; zn = "E"; }
+                            escText += CSToolib.Texting.I23N2(zn, speedScheme.NameIndex??"", string.Format("={0}mm", Math.Ceiling(Dpot)));
+                            index++;
                         }
                         escText += "^Br";
                     }
@@ -601,15 +598,15 @@ namespace CSTools.RailTables {
             if (speedSchemes.Count == 0)
                 CSToolib.Logger.Instance.Write(false, "Create table: can't create '" + table.tableName + "' - no SpeedScheme defined");
 
-            var MEl0 = (Bentley.CifNET.LinearGeometry.CircularArc)(table.meelements[1].element);
-            var MEl1 = (Bentley.CifNET.LinearGeometry.Spiral)(table.meelements[0].element);
-            var MEl2 = (Bentley.CifNET.LinearGeometry.Spiral)(table.meelements[2].element);
+            var arc = (Bentley.CifNET.LinearGeometry.CircularArc)(table.meelements[1].element);
+            var sp1 = (Bentley.CifNET.LinearGeometry.Spiral)(table.meelements[0].element);
+            var sp2 = (Bentley.CifNET.LinearGeometry.Spiral)(table.meelements[2].element);
             station = table.meelements[1].station;
-            R = MEl0.Radius; R_ = GG.CvD2S_(R, 3)??"";
-            Li = MEl0.Length; Li_ = GG.CvD2S_(Li, 3)??"";
-            Lp1 = MEl1.Length; Lp1_ = GG.CvD2S_(Lp1, 3) ?? "";
-            Lp2 = MEl2.Length; Lp2_ = GG.CvD2S_(Lp2, 3) ?? "";
-            symetria = Thresholds.AreLengthsSame(Lp1, Lp2) && Thresholds.AreLengthsSame(MEl1.Constant, MEl2.Constant);
+            R = arc.Radius; R_ = GG.CvD2S_(R, 3)??"";
+            Li = arc.Length; Li_ = GG.CvD2S_(Li, 3)??"";
+            Lp1 = sp1.Length; Lp1_ = GG.CvD2S_(Lp1, 3) ?? "";
+            Lp2 = sp2.Length; Lp2_ = GG.CvD2S_(Lp2, 3) ?? "";
+            symetria = Thresholds.AreLengthsSame(Lp1, Lp2) && Thresholds.AreLengthsSame(sp1.Constant, sp2.Constant);
             // Directions and markers are cleared first so they stay empty when no cant is
             // requested.
             tend1 = tend2 = medzi1 = medzi2 = "";
@@ -623,7 +620,7 @@ namespace CSTools.RailTables {
             m_ = CSToolib.Texting.N2("; ") + CSToolib.Texting.I2N2("m", "=" + GG.CvD2S(m1, 3) + "m");
             m1_ = CSToolib.Texting.N2("; ") + CSToolib.Texting.I23N2("m", "1", "=" + GG.CvD2S(m1, 3) + "m; kubická parabola");
             m2_ = CSToolib.Texting.N2("; ") + CSToolib.Texting.I23N2("m", "2", "=" + GG.CvD2S(m2, 3) + "m; kubická parabola");
-            alpha_g = Math.Abs((MEl1.SweepAngle + MEl0.SweepAngle + MEl2.SweepAngle) * 200 / Math.PI);
+            alpha_g = Math.Abs((sp1.SweepAngle + arc.SweepAngle + sp2.SweepAngle) * 200 / Math.PI);
             alpha_g_ = "; α=" + GG.CvD2S(alpha_g, 6) + "g";
 
 
@@ -633,23 +630,21 @@ namespace CSTools.RailTables {
                     return false;
                 }
                 
-                var for_ = table.cantMaster.GetCantPointAtStation(0, station);
-                Dpr = for_.Proj_cant;
-                Ipr = for_.Defi_cant;
-                var min_ = table.cantMaster.GetCantPointAtStation(0, table.meelements[0].station);
-                var minus = min_.Proj_cant;
-                medzi1 = minus > 0.0 ? ",m" : "";
+                var cPoint = table.cantMaster.GetCantPointAtStation(0, station);
+                Dpr = cPoint.Proj_cant;
+                Ipr = cPoint.Defi_cant;
+                var predPoc1 = table.cantMaster.GetCantPointAtStation(0, table.meelements[0].station).Proj_cant;
+                medzi1 = predPoc1 > 0.0 ? ",m" : "";
                 // Second reference cant, taken at the end of the second spiral: its station plus
                 // its length.
-                var min_2 = table.cantMaster.GetCantPointAtStation(0, table.meelements[2].station + MEl2.Length);
-                var minus2 = min_2.Proj_cant;
-                medzi2 = minus2 > 0.0 ? ",m" : "";
-                var D = Math.Abs(Dpr - minus);
-                var D2 = Math.Abs(Dpr - minus2);
-                tend1 = Dpr - minus > 0.0 ? "/ " : "\\ ";
+                var predPoc2 = table.cantMaster.GetCantPointAtStation(0, table.meelements[2].station + sp2.Length).Proj_cant;
+                medzi2 = predPoc2 > 0.0 ? ",m" : "";
+                var D = Math.Abs(Dpr - predPoc1);
+                var D2 = Math.Abs(Dpr - predPoc2);
+                tend1 = Dpr - predPoc1 > 0.0 ? "/ " : "\\ ";
                 // tend2 mirrors tend1. A cant higher on the arc than at the far end gives "\\ ",
                 // because the cant falls when leaving the arc.
-                tend2 = Dpr - minus2 > 0.0 ? "\\ " : "/ ";
+                tend2 = Dpr - predPoc2 > 0.0 ? "\\ " : "/ ";
                 n1 = Lp1 * 1000.0 / D; n1_ = GG.CvD2S_(n1, 1)??"";
                 // Each gradient uses its own spiral length and cant change. For example, Lp2 = 80
                 // m and D2 = 120 mm give n2 ≈ 666.7.
@@ -687,16 +682,16 @@ namespace CSTools.RailTables {
 
                     if (table.VerticalThings) {
                         i = 0;
-                        var pp = 0; foreach (var speedScheme in speedSchemes.items) {
+                        var index = 0; foreach (var speedScheme in speedSchemes.items) {
                             if (i++ > 0) escText += "; ";
-                            var ff = table.cantMaster.GetCantPointAtStation(pp, station);
-                            var Erov = ff.Equi_cant;
+                            var cP = table.cantMaster.GetCantPointAtStation(index, station);
+                            var Erov = cP.Equi_cant;
                             var Dpot = Erov - Dpr;
 
-                            var x = "I";
-                            if (Dpot < 0) { Dpot *= -1; x = "E"; }
-                            escText += CSToolib.Texting.I23N2(x, speedScheme.NameIndex ?? "", string.Format("={0}mm", Math.Ceiling(Dpot)));
-                            pp++;
+                            var zn = "I";
+                            if (Dpot < 0) { Dpot *= -1; zn = "E"; }
+                            escText += CSToolib.Texting.I23N2(zn, speedScheme.NameIndex ?? "", string.Format("={0}mm", Math.Ceiling(Dpot)));
+                            index++;
                         }
                         escText += "^Br";
                     }
