@@ -14,7 +14,7 @@ namespace CSTools {
 	/// </summary>
 	public partial class AlignmentHelper {
 		public static void AlignmentsInfo() {
-			Dictionary<string, string> temp = new Dictionary<string, string>();
+			Dictionary<string, string> featureNames = new Dictionary<string, string>();
 			List<Alignment> alignments = GetAlignments();
 			foreach (Alignment al in alignments ?? new List<Alignment>()) {
 				if (!al.IsFinalElement) continue;
@@ -24,9 +24,9 @@ namespace CSTools {
 				if (al.Name != null && al.Name != "") alName = al.Name;
 				else continue;				
 				if (al.FeatureName != null) alFeatureName = al.FeatureName;
-				if (!temp.ContainsKey(alName)) temp.Add(alName, alFeatureName);
+				if (!featureNames.ContainsKey(alName)) featureNames.Add(alName, alFeatureName);
 			}
-			(new AlisInfoForm(temp)).ShowDialog();
+			(new AlisInfoForm(featureNames)).ShowDialog();
 		}
 	}
 }

@@ -165,17 +165,17 @@ namespace CSTools
         public static List<LinearElement> GetLinearElements(Alignment al)
         {
 
-            List<LinearElement> linearElements1 = GetAllLinearElements(al);
-            List<LinearElement> linearElements2 = new List<LinearElement>();
+            List<LinearElement> allLinearElements = GetAllLinearElements(al);
+            List<LinearElement> linearElements = new List<LinearElement>();
 
-            foreach (LinearElement lel in linearElements1)
+            foreach (LinearElement lel in allLinearElements)
             {
                 // The first element that is not a line, spiral or circular arc shows an error,
                 // logs the alignment name and makes the method return null, which discards what
                 // was already collected.
                 if (lel is Line || lel is Spiral || lel is CircularArc)
                 {
-                    linearElements2.Add(lel);
+                    linearElements.Add(lel);
                 }
                 else
                 {
@@ -185,7 +185,7 @@ namespace CSTools
                     return null;
                 }
             }
-            return linearElements2;
+            return linearElements;
         }
 
         /// <summary>
@@ -222,8 +222,8 @@ namespace CSTools
                     if (n + 1 == linearElements.Count) return Singularity.End;
                     // Curvature is sampled 1e-7 on each side of the joint and compared with the
                     // same tolerance that is used for lengths.
-                    double kr1 = (double)alignment.LinearGeometry.GetPointAtDistanceOffset(lengths - 0.0000001, 0).Curvature;
-                    double kr2 = (double)alignment.LinearGeometry.GetPointAtDistanceOffset(lengths + 0.0000001, 0).Curvature;
+                    double kr1 = alignment.LinearGeometry.GetPointAtDistanceOffset(lengths - 0.0000001, 0).Curvature;
+                    double kr2 = alignment.LinearGeometry.GetPointAtDistanceOffset(lengths + 0.0000001, 0).Curvature;
                     return Thresholds.AreLengthsSame(kr1, kr2) ? Singularity.No : Singularity.Yes;
                 }
             }

@@ -42,8 +42,8 @@ namespace CSTools {
 				} else if (linear_element is CircularArc) {
 					sequence += GG.GetElementHand(linear_element) == Hand.Left ? "a" : "A"; // Hand.Right je 'A'
 				} else if (linear_element is Spiral) {
-					string file = Spiral.IsCubicParabola(((Bentley.CifNET.LinearGeometry.Spiral)linear_element).SpiralType) ? "p" : "c";
-					sequence += GG.GetElementHand(linear_element) == Hand.Left ? file : file.ToUpper();
+					string letter = Spiral.IsCubicParabola(((Spiral)linear_element).SpiralType) ? "p" : "c";
+					sequence += GG.GetElementHand(linear_element) == Hand.Left ? letter : letter.ToUpper();
 				}
 			}
 			return sequence;

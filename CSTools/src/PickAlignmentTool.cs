@@ -132,8 +132,7 @@ namespace CSTools
                                 Properties.Resources.Výber_geometrie ?? "",
                                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
             {
-                DelegateAlignmentFu al = delegateAlignmentFu.Invoke;
-                al(a);
+                delegateAlignmentFu(a);
                 this.ExitTool();
             }
             // True is returned even after a No, so the tool stays active and the user can pick

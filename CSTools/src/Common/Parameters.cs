@@ -91,9 +91,9 @@ namespace CSTools.Common
             }
 
             DgnLibIterator dgnLibIterator = new DgnLibIterator(DgnLibSelector.Active);
-            foreach (DgnFile handle in dgnLibIterator)
+            foreach (DgnFile dgnLib in dgnLibIterator)
             {
-                using (FileLevelCache levelCache = handle.GetLevelCache())
+                using (FileLevelCache levelCache = dgnLib.GetLevelCache())
                 {
                     LevelHandleCollection handles = levelCache.GetHandles();
                     foreach (LevelHandle item in handles)

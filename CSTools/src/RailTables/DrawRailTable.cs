@@ -29,7 +29,7 @@ namespace CSTools.RailTables
                 TextBlock tx = new TextBlock(dgnModel);
                 tx.SetProperties(new TextBlockProperties(dgnModel));
                 tx.AppendText("Patern");
-                TextHandlerBase textElemLowHigh = TextHandlerBase.CreateElement(null, tx);
+                TextHandlerBase txtElemPatern = TextHandlerBase.CreateElement(null, tx);
 
                 ElementPropertiesSetter setter = new ElementPropertiesSetter();
                 TextBlock txt = CSToolib.Texting.MakeTextBlock(table.escText);
@@ -38,10 +38,10 @@ namespace CSTools.RailTables
 
                 setter.SetColor(table.catq.setts.rlColor);
                 FileLevelCache levelCache = dgnModel.GetFileLevelCache();
-                string info = table.catq.setts.rlLevel;
-                LevelHandle levelHandle = ((LevelCache)levelCache).GetLevelByName(info, true);
+                string levelName = table.catq.setts.rlLevel;
+                LevelHandle levelHandle = levelCache.GetLevelByName(levelName, true);
                 setter.SetLevel(levelHandle.LevelId);
-                setter.Apply(textElemLowHigh);
+                setter.Apply(txtElemPatern);
 
                 // Origin and angle
                 LinearPoint P1 = table.meelements[table.BegPointIdx].element.StartPoint;
@@ -69,13 +69,13 @@ namespace CSTools.RailTables
 
                 TransformInfo transformInfo = new TransformInfo(transform);
 
-                TextHandlerBase txtElem = TextHandlerBase.CreateElement(textElemLowHigh, txt);
+                TextHandlerBase txtElem = TextHandlerBase.CreateElement(txtElemPatern, txt);
                 txtElem.ApplyTransform(transformInfo);
                 setter.Apply(txtElem);
 
                 // From here on the element stays in the model even if the named group calls below
                 // throw.
-                StatusInt status = txtElem.AddToModel();
+                txtElem.AddToModel();
 
                 if (Cfgvars.Instance.Cst_rltab_ngroups)
                 {

@@ -50,7 +50,7 @@ namespace CSTools.RailTables
 
             R = arc.Radius;
             R_ = GG.CvD2S_(R, 3);
-            Li = ((LinearElement)arc).Length;
+            Li = arc.Length;
             Li_ = GG.CvD2S_(Li, 3);
 
             // Radians are converted to gon with 200/π. For example, a sweep of 0.1 rad gives about

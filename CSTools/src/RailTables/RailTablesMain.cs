@@ -18,9 +18,9 @@ namespace CSTools.RailTables
             List<Alignment> alignments = AlignmentHelper.GetAlignments();
             if (AlignmentHelper.AlignmentsQuestion(alignments))
             {
-                foreach (Alignment item in alignments)
+                foreach (Alignment alignment in alignments)
                 {
-                    DrawRailTables(item);
+                    DrawRailTables(alignment);
                 }
             }
         }

@@ -22,7 +22,7 @@ namespace CSTools.RailTables.Cants
 
                 LinearPoint linearPoint = linearGeometry.GetPointAtDistanceOffset(station, 0);
 
-                double curvature = (double)linearPoint.Curvature;
+                double curvature = linearPoint.Curvature;
                 // With speed 100, constant k and curvature -0.002 this gives 10000 · k · 0.002 =
                 // 20k.
                 double equi_cant = Math.Pow(speed, 2) * equiConstant * Math.Abs(curvature);

@@ -157,7 +157,7 @@ namespace CSTools.RailTables.Cants
                 // Defi_cant uses the unrounded millimetre value, so it can differ from Equi_cant
                 // minus Proj_cant by under 1 mm.
                 cantPoint.Defi_cant = cantPoint.Equi_cant - projected_cant * 1000;
-                cantPoint.Curvature = (double)alignment.LinearGeometry.GetPointAtDistanceOffset(station + approach_offset, 0).Curvature;
+                cantPoint.Curvature = alignment.LinearGeometry.GetPointAtDistanceOffset(station + approach_offset, 0).Curvature;
 
                 return cantPoint;
             }
@@ -231,9 +231,9 @@ namespace CSTools.RailTables.Cants
             {
                 int failure = 0;
 
-                foreach (Cant ccc_cant in speed_schemes_cants[ssindex])
+                foreach (Cant cant in speed_schemes_cants[ssindex])
                 {
-                    if (GetCantStationPointAtStation(alNode.Station, ccc_cant) != null)
+                    if (GetCantStationPointAtStation(alNode.Station, cant) != null)
                         failure++;
                 }
 
@@ -254,9 +254,9 @@ namespace CSTools.RailTables.Cants
             {
                 int failure = 0;
 
-                foreach (Cant ccc_cant in speed_schemes_cants[ssindex])
+                foreach (Cant cant in speed_schemes_cants[ssindex])
                 {
-                    if (GetCantStationPointAtStation(alNode.Station, ccc_cant) != null)
+                    if (GetCantStationPointAtStation(alNode.Station, cant) != null)
                         failure++;
                 }
 
