@@ -142,9 +142,9 @@ namespace CSTools.CesTabs
 
             //spolocné
             lines.Add(PreciseLine(-8, 0, +8, 0));
-            lines.Add(PreciseLine(-8, 0, -8, -7));
-            lines.Add(PreciseLine(8, 0, 8, -7));
-            lines.Add(PreciseLine(-15, -7, +15, -7));
+            lines.Add(PreciseLine(-8, 0, -8, -rowHight));
+            lines.Add(PreciseLine(8, 0, 8, -rowHight));
+            lines.Add(PreciseLine(-15, -rowHight, +15, -rowHight));
 
             //pre segmenty, ríadkové
             for (int i = 0; i < segments.Count; i++)
@@ -152,8 +152,8 @@ namespace CSTools.CesTabs
                 double x1 = -15;
                 double x2 = 0;
                 double x3 = +15;
-                double y1 = -7 - 7 * i;
-                double y2 = -14 - 7 * i;
+                double y1 = -rowHight - rowHight * i;
+                double y2 = -14 - rowHight * i;
                 lines.Add(PreciseLine(x1, y1, x1, y2));
                 lines.Add(PreciseLine(x1, y2, x3, y2));
                 lines.Add(PreciseLine(x3, y1, x3, y2));
@@ -214,7 +214,7 @@ namespace CSTools.CesTabs
                 double x1 = -7.5;
                 double x2 = +7.5;
 
-                double y = -7 * (1.5 + i);
+                double y = -rowHight * (1.5 + i);
 
                 LinearElement le = this.segments[i].linEle;
 

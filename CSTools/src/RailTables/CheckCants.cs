@@ -73,7 +73,7 @@ namespace CSTools.RailTables
             sb.AppendLine(Properties.Resources.Geometria + ": " + alignment.Name);
             sb.Append(string.Format("{0,-15}{1,-15}", "Transition", "Staničenie"));
             // Always five speed columns, V0 to V4, matching the five slots of ExistingCants.
-            for(int i = 0; i < 5; i++)
+            for(int i = 0; i < SpeedSchemes.Maxcount; i++)
             {
                 sb.Append(string.Format("{0,-10}", string.Format("V{0}", i)));
             }
@@ -85,7 +85,7 @@ namespace CSTools.RailTables
                 sb.AppendLine("");
                 sb.Append(string.Format("{0,-15}", p.Transition));
                 sb.Append(string.Format("{0,-15}", GG.CvD2S(p.Station, 3)));
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < SpeedSchemes.Maxcount; i++)
                 {
                     sb.Append(string.Format("{0,-10}", string.Format("{0}", p.ExistingCants[i])));
                 }
@@ -121,7 +121,7 @@ namespace CSTools.RailTables
         public MetaCantStationPoint()
         {
             // Five slots, one per design speed index 0 to 4, all starting at zero.
-            ExistingCants = new int[5];
+            ExistingCants = new int[SpeedSchemes.Maxcount];
         }
     }
 }

@@ -96,7 +96,7 @@ namespace CSTools.RoadTables
             // chord; for example, an offset of 80 becomes -80.
             double offset1 = table.catq.setts.rdOffset;
 
-            if ((Hand)table.GetHand() == Bentley.CifNET.LinearGeometry.Hand.Left)
+            if (table.GetHand() == Hand.Left)
                 offset1 = offset1 * -1;
 
             DPoint3d point = AlignmentHelper.OrthoFu(linearPoint1.Coordinates, linearPoint2.Coordinates, offset1);
@@ -128,7 +128,7 @@ namespace CSTools.RoadTables
 
             // For the right hand the angle turns by 180 degrees, so the table's local +X points
             // against the chord; a chord at 30 degrees gives a table angle of 210 degrees.
-            if ((Hand)table.GetHand() == Bentley.CifNET.LinearGeometry.Hand.Right)
+            if (table.GetHand() == Hand.Right)
                 angl.Degrees += 180;
 
             // Vypočítame počiatočný bod zvolíme podla Offsetu a tiež pripravíme konvérzny faktor
@@ -238,12 +238,12 @@ namespace CSTools.RoadTables
             // Prvý horný riadok
             s3d.Add(PreciseLine(-8, 0, 8, 0));
             // Prvý ľavý riadok
-            s3d.Add(PreciseLine(-8, 0, -8, -7));
+            s3d.Add(PreciseLine(-8, 0, -8, -rowHight));
             // Pravý stredný
-            s3d.Add(PreciseLine(8, 0, 8, -7));
+            s3d.Add(PreciseLine(8, 0, 8, -rowHight));
 
             // Dolný riadok
-            s3d.Add(PreciseLine(-15, -7, 15, -7));
+            s3d.Add(PreciseLine(-15, -rowHight, 15, -rowHight));
 
             // Druhý a dalšie
             for (int i = 0; i < table.meelements.Count; i++)
@@ -255,7 +255,7 @@ namespace CSTools.RoadTables
                 double middP = 15;
                 // For example, i = 0 gives a row from -7 to -14 and i = 2 gives one from -21 to
                 // -28, so the rows stack without gaps.
-                double y0 = -7 - rowHight * i;
+                double y0 = -rowHight - rowHight * i;
                 double y1 = -14 - rowHight * i;
 
                 // Lave bocne
@@ -365,7 +365,7 @@ namespace CSTools.RoadTables
                 double po2 = 7.5;    // Lk
                 // ry is the middle of row i: i = 0 gives -10.5, between -7 and -14, and i = 1
                 // gives -17.5.
-                double ry = -7 * (1.5 + i);
+                double ry = -rowHight * (1.5 + i);
 
                 // Elements that are neither Spiral nor CircularArc still get a framed row from
                 // DrawTableLines, but they get no text here and no report line.
